@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Data.OleDb;
+using System.Web;
+using System.Configuration;
+using NormeVo.Models;
+
+namespace NormeVo.OleDbDAL.user //user表访问方法
+{
+    public static class GetMoneyDAL
+    {
+        public static int Insert(int user_id, decimal money)
+        {
+            //构造辅助函数
+            HttpContext c_THC = HttpContext.Current;
+            string applicationDir = c_THC.Request.Path;
+            //设置管理静态类
+            ConfigModel config = new ConfigModel();
+            //读取辅助函数 从配置文件获取相应值
+            string dbpath = ConfigurationManager.AppSettings["dbpath"];
+            //构造数据库访问
+            string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
+            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            //新增
+            OleDbConnection conn = new OleDbConnection(connString);
+            string insertString = "INSERT INTO fx_getmoney ([user_id], [money], get_time) VALUES (@user_id, @money, @get_time)";
+            OleDbCommand cmd = new OleDbCommand(insertString, conn);
+            cmd.Parameters.Add("@user_id", OleDbType.Integer).Value = user_id;
+            cmd.Parameters.Add("@money", OleDbType.Decimal).Value = money;
+            cmd.Parameters.Add("@get_time", OleDbType.Date).Value = DateTime.Now;
+            conn.Open();
+            int r = cmd.ExecuteNonQuery();
+            conn.Close();
+            //已领取
+            insertString = "UPDATE fx_report SET status=2 WHERE status=1 AND outer_code=@user_id";
+            cmd = new OleDbCommand(insertString, conn);
+            cmd.Parameters.Add("@user_id", OleDbType.Integer).Value = user_id;
+            conn.Open();
+            cmd.ExecuteNonQuery();
+            conn.Close();
+            //返回新增成功信息
+
+            return r;
+        }
+
+        public static int update(GetMoneyModel getMoney)
+        {
+            //构造辅助函数
+            HttpContext c_THC = HttpContext.Current;
+            string applicationDir = c_THC.Request.Path;
+            //设置管理静态类
+            ConfigModel config = new ConfigModel();
+            //读取辅助函数 从配置文件获取相应值
+            string dbpath = ConfigurationManager.AppSettings["dbpath"];
+            //构造数据库访问
+            string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
+            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            //执行
+            OleDbConnection conn = new OleDbConnection(connString);
+            string updateString = "UPDATE fx_report SET alipay=@alipay, alipay_name=@alipay_name, ip=@ip, status=1, claim_time=(GETDATE()) WHERE status=0 AND trade_id=@trade_id AND id=@id";
+            OleDbCommand cmd = new OleDbCommand(updateString, conn);
+            conn.Open();
+            int r = cmd.ExecuteNonQuery();
+            conn.Close();
+            //返回上述方法写入是否成功的判断
+            return r;
+        }
+
+        public static List<GetMoneyModel> GetList(int user_id)
+        {
+            //构造辅助函数
+            HttpContext c_THC = HttpContext.Current;
+            string applicationDir = c_THC.Request.Path;
+            //设置管理静态类
+            ConfigModel config = new ConfigModel();
+            //读取辅助函数 从配置文件获取相应值
+            string dbpath = ConfigurationManager.AppSettings["dbpath"];
+            //构造数据库访问
+            string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
+            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            //获取列表
+            OleDbConnection conn = new OleDbConnection(connString);
+            string selectSql = "SELECT TOP 200 * FROM fx_getmoney WHERE user_id=@user_id ORDER BY id DESC";
+            OleDbCommand cmd = new OleDbCommand(selectSql, conn);
+            cmd.Parameters.Add("@user_id", OleDbType.Integer).Value = user_id;
+            List<GetMoneyModel> list = new List<GetMoneyModel>();
+            conn.Open();
+            OleDbDataReader reader = cmd.ExecuteReader();
+            while (reader.Read())
+            {
+                GetMoneyModel report = new GetMoneyModel();
+                report.money = decimal.Parse(reader["money"].ToString());
+                report.get_time = DateTime.Parse(reader["get_time"].ToString());
+                report.status = int.Parse(reader["status"].ToString());
+                list.Add(report);
+            }
+            reader.Close();
+            conn.Close();
+            //返回列表
+            return list;
+        }
+
+
+        public static decimal MoneyLeft(int user_id)
+        {
+            //构造辅助函数
+            HttpContext c_THC = HttpContext.Current;
+            string applicationDir = c_THC.Request.Path;
+            //设置管理静态类
+            ConfigModel config = new ConfigModel();
+            //读取辅助函数 从配置文件获取相应值
+            string dbpath = ConfigurationManager.AppSettings["dbpath"];
+            //构造数据库访问
+            string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
+            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            string selectString = "SELECT SUM(fact_commission) FROM fx_report WHERE status=1 AND outer_code=@user_id";
+            OleDbConnection conn = new OleDbConnection(connString);
+            OleDbCommand cmd = new OleDbCommand(selectString, conn);
+            cmd.Parameters.Add("@user_id", OleDbType.Integer).Value = user_id;
+            conn.Open();
+            decimal r = 0;
+            decimal.TryParse(cmd.ExecuteScalar().ToString(), out r);
+            conn.Close();
+            return r;
+        }
+    }
+}

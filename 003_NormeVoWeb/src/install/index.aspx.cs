@@ -1,0 +1,20 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+
+namespace NormeVo.Web.install
+{
+    public partial class index : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            string uri_params = Request.QueryString.ToString();
+            Response.Status = "301 Moved Permanently";
+            Response.AddHeader("Location", "default.aspx?" + uri_params);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace NormeVo.Web.open.back
+{
+    public partial class _default
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using NormeVo.Models;
+using NormeVo.OleDbDAL;
+using NormeVo.Globals;
+using Taobao.Top.Api;
+using Taobao.Top.Api.Request;
+using Taobao.Top.Api.Domain;
+
+namespace NormeVo.Web.passport_callback
+{
+    public partial class index : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            string data = Request.QueryString.ToString();
+            Response.Status = "301 Moved Permanently";
+            Response.AddHeader("Location", "default.aspx?" + data); 
+        }
+    }
+}

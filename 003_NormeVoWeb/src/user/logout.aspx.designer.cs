@@ -1,0 +1,7 @@
+namespace NormeVo.Web.user
+{
+    public partial class logout
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

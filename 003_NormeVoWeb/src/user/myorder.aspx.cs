@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using NormeVo.Globals;
+using NormeVo.Models;
+using NormeVo.OleDbDAL.user;
+using System.Web.UI;
+
+namespace NormeVo.Web.user
+{
+    public class myorder : System.Web.UI.Page
+    {
+        protected override void Render(HtmlTextWriter writer)
+        {
+            System.IO.StringWriter hw = new System.IO.StringWriter();
+            HtmlTextWriter tw = new HtmlTextWriter(hw);
+            base.Render(tw);
+            tw.Close();
+            hw.Close();
+
+            string page = hw.ToString();
+
+            string page_list = "";
+            string loop_content = V6.GetTemplateLoop(page);
+                                                             
+            UserModel userdata = UserCookiesInfo.Load();
+            List<ReportModel> reportlist = MyOrderDAL.GetList(userdata.id);
+
+            foreach (ReportModel user in reportlist)
+            {
+                string loop_item_content = loop_content
+                    .Replace("{item:item_title}", user.item_title)
+                    .Replace("{item:id}", user.id.ToString())
+                    .Replace("{item:num_iid}", user.num_iid.ToString())
+                    .Replace("{item:pay_price}", user.pay_price.ToString())
+                    .Replace("{item:pay_time}", user.pay_time.ToString())
+                    .Replace("{item:status_text}", NormeVo.Globals.StringFormat.ReportStatus(user.status))
+                    .Replace("{item:fact_commission}", user.fact_commission.ToString())
+                    .Replace("{item:item_num}", user.item_num.ToString())
+                                                            ;
+
+                page_list += loop_item_content;
+            }
+
+            // 替换掉模板中列表部分
+            page = page.Replace(loop_content, page_list); ;
+            writer.Write(page);
+        }
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}
