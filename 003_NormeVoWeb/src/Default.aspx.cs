@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using NormeVo.Models;
 using NormeVo.Globals;
 using NormeVo.OleDbDAL;
-using NormeVo.Models.Taobao;
 
 
 namespace NormeVo.Web
