@@ -1,0 +1,1 @@
+<%@ Application Inherits="NormeVo.Web.Global" Language="C#" %>
