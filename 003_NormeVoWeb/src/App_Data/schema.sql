@@ -54,5 +54,5 @@ CREATE TABLE fx_task (
 INSERT INTO fx_config (site_name, home_title, pay_pcnt, task_monitor_seconds, normevo_unit, taobaoke_app_url,
     taobaoke_app_key, taobaoke_app_secret, taobaoke_nick_name, passport_id, passport_key, notice)
 VALUES ('NormeVo', 'NormeVo', 0.5, 7200, '元', 'http://127.0.0.1:5656/top/router.ashx',
-    '21000001', 'sandbox0secret', 'normevo_tk', '1001', 'passkey1001', '');
+    '21000001', 'sandbox0secret', 'normevo_tk', '1001', 'passkey1001', '欢迎光临，购物返现请先注册。');
 INSERT INTO fx_task (minitor_time) VALUES (datetime('now', 'localtime'));
