@@ -28,7 +28,7 @@ http {
     scgi_temp_path $RUN/nginx/scgi;
     include /etc/nginx/mime.types;
     $(server 8080 "$SITE" 9081)
-    $(server 5656 "$PARTNERS" 9082)
+    $(server 5656 "$PARTNERS" 9082 'rewrite ^/search\.htm$ /search.ashx last;')
 }
 CONF
     cd "$RUN"
@@ -55,6 +55,7 @@ server {
         listen 127.0.0.1:$1;
         root $2;
         index default.aspx;
+        $4
         location ~ /(App_Data|bin)/ { deny all; }
         location ~ \.(config|cs|sql|db)$ { deny all; }
         location ~ \.(aspx|ashx|asmx|axd)$ {
@@ -70,8 +71,12 @@ CONF
 stop() {
     [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
     for p in site partners; do
-        [ -f "$RUN/$p.pid" ] && kill -- -"$(cat "$RUN/$p.pid")" 2>/dev/null || true
-        rm -f "$RUN/$p.pid"
+        if [ -f "$RUN/$p.pid" ]; then
+            pid=$(cat "$RUN/$p.pid")
+            kill -- -"$pid" 2>/dev/null || true
+            while kill -0 "$pid" 2>/dev/null; do sleep 0.2; done
+            rm -f "$RUN/$p.pid"
+        fi
     done
     rm -f "$RUN/nginx.pid"
 }

@@ -35,7 +35,7 @@ namespace NormeVo.Tests
 
         public string Get(string url)
         {
-            return Send(new HttpRequestMessage(HttpMethod.Get, new Uri(Url ?? new Uri(Site), url)));
+            return Send(new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(Site), url)));
         }
 
         private string Send(HttpRequestMessage request)
@@ -121,4 +121,21 @@ namespace NormeVo.Tests
 
     [CollectionDefinition("site")]
     public class SiteCollection : ICollectionFixture<SiteFixture> { }
+}
+
+namespace NormeVo.Tests
+{
+    /// <summary>Reads the site's database file (for values no page shows) with the sqlite3 tool.</summary>
+    public static class Db
+    {
+        public static string Scalar(string sql)
+        {
+            var psi = new System.Diagnostics.ProcessStartInfo("sqlite3", new[] { System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../003_NormeVoWeb/src/App_Data/normevo.db"), sql })
+            { RedirectStandardOutput = true };
+            using var p = System.Diagnostics.Process.Start(psi);
+            string output = p.StandardOutput.ReadToEnd().Trim();
+            p.WaitForExit();
+            return output;
+        }
+    }
 }

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="NormeVo.Web.bind_taobao" %>
