@@ -17,7 +17,7 @@ CREATE TABLE fx_user (
     uid VARCHAR(50), pwd CHAR(32), email VARCHAR(50) DEFAULT '', alipay VARCHAR(50) DEFAULT '',
     alipay_name VARCHAR(128) DEFAULT '', reg_time DATETIME DEFAULT (datetime('now', 'localtime')),
     reg_ip VARCHAR(32) DEFAULT '', login_time DATETIME DEFAULT (datetime('now', 'localtime')),
-    login_ip VARCHAR(32) DEFAULT '', is_admin TINYINT DEFAULT 0, introducer BIGINT DEFAULT 0,
+    login_ip VARCHAR(32) DEFAULT '', is_admin SMALLINT DEFAULT 0, introducer BIGINT DEFAULT 0,
     qq VARCHAR(20) DEFAULT '', tel VARCHAR(20) DEFAULT '', bind_taobao VARCHAR(50) DEFAULT '',
     bind_sina VARCHAR(50) DEFAULT '', alipay_user_id BIGINT DEFAULT 0
 );
@@ -29,14 +29,14 @@ CREATE TABLE fx_report (
     category_id BIGINT DEFAULT 0, category_name VARCHAR(60) DEFAULT '', shop_title VARCHAR(60) DEFAULT '',
     commission_rate DECIMAL DEFAULT 0, commission DECIMAL DEFAULT 0, fact_commission_rate DECIMAL DEFAULT 0,
     fact_commission DECIMAL DEFAULT 0, seller_nick VARCHAR(60) DEFAULT '', bonus_percentage DECIMAL DEFAULT 0,
-    bonus DECIMAL DEFAULT 0, status TINYINT DEFAULT 0, claim_time DATETIME, alipay VARCHAR(50) DEFAULT '',
+    bonus DECIMAL DEFAULT 0, status SMALLINT DEFAULT 0, claim_time DATETIME, alipay VARCHAR(50) DEFAULT '',
     alipay_name VARCHAR(128) DEFAULT '', ip VARCHAR(32) DEFAULT ''
 );
 
 CREATE TABLE fx_getmoney (
     id INTEGER PRIMARY KEY AUTOINCREMENT,
     user_id INTEGER DEFAULT 0, money DECIMAL DEFAULT 0, get_time DATETIME DEFAULT (datetime('now', 'localtime')),
-    status TINYINT DEFAULT 0, report_ids TEXT DEFAULT ''
+    status SMALLINT DEFAULT 0, report_ids TEXT DEFAULT ''
 );
 
 CREATE TABLE fx_buy_record (
