@@ -24,7 +24,7 @@ namespace NormeVo.Tests
         public void Install_SetsConfigAndAdmin_ThenSaysInstalled()
         {
             Assert.Contains("安装成功", site.FirstInstall);
-            Assert.Equal("星河返现|cashback.example", Db.Scalar("SELECT site_name || '|' || [domain] FROM fx_config"));
+            Assert.Equal("cashback.example|http://127.0.0.1:8080", Db.Scalar("SELECT [domain] || '|' || url FROM fx_config"));
             Assert.Matches("^[A-Za-z0-9]{24}$", Db.Scalar("SELECT des3_key FROM fx_config"));
             Assert.NotEqual("", Db.Scalar("SELECT install_time FROM fx_config"));
             Assert.Equal("1", Db.Scalar("SELECT is_admin FROM fx_user WHERE uid='admin'"));

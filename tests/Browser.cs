@@ -52,12 +52,13 @@ namespace NormeVo.Tests
         {
             Match form = Regex.Match(Html, "<form[^>]*?action=\"([^\"]*)\"[^>]*>([\\s\\S]*?)</form>");
             var fields = new List<KeyValuePair<string, string>>();
-            foreach (Match input in Regex.Matches(form.Groups[2].Value, "<(input|textarea|select)\\b[^>]*>"))
+            foreach (Match input in Regex.Matches(form.Groups[2].Value, "<textarea\\b[^>]*>\n?([^<]*)</textarea>|<(input|select)\\b[^>]*>"))
             {
                 string name = Attr(input.Value, "name"), type = Attr(input.Value, "type") ?? "text";
                 if (name == null || type == "submit" || type == "image" || type == "checkbox") continue;
                 string key = values.Keys.FirstOrDefault(k => name == k || name.EndsWith("$" + k));
-                fields.Add(new(name, key != null ? values[key] : WebUtility.HtmlDecode(Attr(input.Value, "value") ?? "")));
+                string value = input.Groups[1].Success ? input.Groups[1].Value : Attr(input.Value, "value") ?? "";
+                fields.Add(new(name, key != null ? values[key] : WebUtility.HtmlDecode(value)));
             }
             if (button != null)
             {
@@ -128,9 +129,14 @@ namespace NormeVo.Tests
     /// <summary>Reads the site's database file (for values no page shows) with the sqlite3 tool.</summary>
     public static class Db
     {
+        public static string SiteFile(string path)
+        {
+            return System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../003_NormeVoWeb/src", path);
+        }
+
         public static string Scalar(string sql)
         {
-            var psi = new System.Diagnostics.ProcessStartInfo("sqlite3", new[] { System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../003_NormeVoWeb/src/App_Data/normevo.db"), sql })
+            var psi = new System.Diagnostics.ProcessStartInfo("sqlite3", new[] { SiteFile("App_Data/normevo.db"), sql })
             { RedirectStandardOutput = true };
             using var p = System.Diagnostics.Process.Start(psi);
             string output = p.StandardOutput.ReadToEnd().Trim();

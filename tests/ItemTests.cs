@@ -52,6 +52,7 @@ namespace NormeVo.Tests
 
             b.Submit(new() { ["mobile"] = "13912345678" });
             Assert.Equal(click, b.Url.ToString());
+            Assert.Equal("20001888", Db.Scalar("SELECT num_iid FROM fx_buy_record WHERE mobile='13912345678'"));
             Assert.Contains("立即购买", b.Html);
 
             var member = Browser.Member(Browser.Unique("buyer"));

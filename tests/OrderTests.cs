@@ -182,5 +182,53 @@ namespace NormeVo.Tests
             Assert.Contains("删除成功", admin.Html);
             Assert.Equal("0", Db.Scalar("SELECT COUNT(1) FROM fx_report WHERE id=" + ids[0]));
         }
+    
+
+        static int AppEnds()
+        {
+            string log = Db.SiteFile("content/logs/" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt");
+            return System.IO.File.Exists(log) ? Regex.Matches(System.IO.File.ReadAllText(log), ":Application End!").Count : 0;
+        }
+
+        static void SetTaskSeconds(Browser admin, string seconds)
+        {
+            admin.Get("admin/seo.aspx");
+            admin.Submit(new() { ["txt_task_monitor_seconds"] = seconds }, "Button1");
+            Assert.Contains("修改成功", admin.Html);
+            // the timer takes its interval when the application starts: restart it, wait for
+            // Application_End's note, then for the new application (the host may lose the first request)
+            int ends = AppEnds();
+            System.IO.File.SetLastWriteTimeUtc(Db.SiteFile("web.config"), DateTime.UtcNow);
+            for (int i = 0; i < 100 && AppEnds() == ends; i++)
+                System.Threading.Thread.Sleep(200);
+            Assert.Equal(ends + 1, AppEnds());
+            using var probe = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(3) };
+            for (int i = 0; i < 40; i++)
+            {
+                try { if (probe.GetAsync(Browser.Site + "task.aspx").Result.IsSuccessStatusCode) break; }
+                catch (AggregateException) { }
+            }
+        }
+
+        [Fact]
+        public void Timer_ImportsTodaysTrades_StampsTask_ApplicationEndLogs()
+        {
+            var admin = Browser.Admin();
+            var member = Browser.Member(Browser.Unique("tm"));
+            string before = Db.Scalar("SELECT minitor_time FROM fx_task");
+            SetTaskSeconds(admin, "2");
+            try
+            {
+                string trade = Buy(ClickUrl(member, "20001296"));
+                for (int i = 0; i < 60 && (ReportId(trade) == "" || Db.Scalar("SELECT minitor_time FROM fx_task") == before); i++)
+                    System.Threading.Thread.Sleep(500);
+                Assert.Equal("1", Db.Scalar($"SELECT status FROM fx_report WHERE trade_id={trade}"));
+                Assert.NotEqual(before, Db.Scalar("SELECT minitor_time FROM fx_task"));
+            }
+            finally
+            {
+                SetTaskSeconds(admin, "7200");
+            }
+        }
     }
 }

@@ -87,15 +87,12 @@ namespace NormeVo.Web
              System.Threading.Thread.Sleep(2000);
 
             //发起自动更新请求
-             string url = Request.Url.ToString();
-             
-             string baseurl = url.Replace(Request.Url.PathAndQuery, "");
+             //应用结束时没有请求，取网站设置中的网址
+             string baseurl = ConfigDAL.Load().url.TrimEnd('/');
              string purl = string.Format("{0}/task.aspx", baseurl);
              HttpWebRequest myReq = WebRequest.Create(purl) as HttpWebRequest;
-             HttpWebResponse response = myReq.GetResponse() as HttpWebResponse;
-             Stream stream = response.GetResponseStream();
-             stream.Close();
-             response.Close();
+             //不等待应答：应用结束前这个请求无法被处理
+             myReq.BeginGetResponse(null, null);
 
         }
 

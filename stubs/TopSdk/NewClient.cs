@@ -78,20 +78,9 @@ namespace Top.Api.Domain
     {
     }
 
-    public class TaobaokeItemDetail
+    /// <summary>The same detail as the older generation's.</summary>
+    public class TaobaokeItemDetail : Taobao.Top.Api.Domain.TaobaokeItemDetail
     {
-        public Item Item { get; set; }
-        public string ClickUrl { get; set; }
-        public long SellerCreditScore { get; set; }
-    }
-
-    public class Item
-    {
-        public long NumIid { get; set; }
-        public string Title { get; set; }
-        public string Nick { get; set; }
-        public string PicUrl { get; set; }
-        public string Price { get; set; }
     }
 
     public class TaobaokeReport

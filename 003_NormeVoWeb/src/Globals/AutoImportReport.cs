@@ -18,7 +18,7 @@ namespace NormeVo.Globals
         {
             // 定时器线程没有请求上下文，数据访问层需要用它找到数据库
             if (HttpContext.Current == null)
-                HttpContext.Current = new HttpContext(new HttpRequest("task.aspx", "http://127.0.0.1/task.aspx", ""), new HttpResponse(TextWriter.Null));
+                HttpContext.Current = new HttpContext(new System.Web.Hosting.SimpleWorkerRequest("task.aspx", "", TextWriter.Null));
             try
             {
                 ConfigModel config = ConfigDAL.Load();
