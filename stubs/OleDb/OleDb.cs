@@ -46,7 +46,7 @@ namespace System.Data.OleDb
         public object Value { get; set; }
     }
 
-    public class OleDbParameterCollection : IEnumerable<OleDbParameter>
+    public class OleDbParameterCollection
     {
         private readonly List<OleDbParameter> items = new List<OleDbParameter>();
 
@@ -61,8 +61,6 @@ namespace System.Data.OleDb
 
         public int Count { get { return items.Count; } }
         public OleDbParameter this[int index] { get { return items[index]; } }
-        public IEnumerator<OleDbParameter> GetEnumerator() { return items.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return items.GetEnumerator(); }
     }
 
     public class OleDbCommand

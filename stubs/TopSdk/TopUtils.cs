@@ -16,8 +16,7 @@ namespace Taobao.Top.Api
     /// <summary>An &lt;error_response&gt; of the gateway.</summary>
     public class TopException : Exception
     {
-        public TopException(ErrorRsp error) : base(error.Code + ":" + error.Msg) { ErrorCode = error.Code; }
-        public string ErrorCode { get; private set; }
+        public TopException(ErrorRsp error) : base(error.Code + ":" + error.Msg) { }
     }
 }
 
