@@ -23,6 +23,11 @@ namespace NormeVo.Tests
         [Fact]
         public void Install_SetsConfigAndAdmin_ThenSaysInstalled()
         {
+            Assert.Contains("请输入用户名", site.EmptyInstall);
+            Assert.Contains("请输入密码", site.EmptyInstall);
+            Assert.DoesNotContain("安装成功", site.EmptyInstall);
+            Assert.False(site.EmptyInstallLocked);
+            Assert.Equal("0", site.EmptyInstallAdmins);
             Assert.Contains("安装成功", site.FirstInstall);
             Assert.Equal("cashback.example|http://127.0.0.1:8080", Db.Scalar("SELECT [domain] || '|' || url FROM fx_config"));
             Assert.Matches("^[A-Za-z0-9]{24}$", Db.Scalar("SELECT des3_key FROM fx_config"));

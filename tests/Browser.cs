@@ -106,17 +106,27 @@ namespace NormeVo.Tests
     {
         public const string AdminUid = "admin", AdminPwd = "admin888";
         public string FirstInstall { get; }
+        /// <summary>The install posted first with an empty admin name and password, and what it left behind.</summary>
+        public string EmptyInstall { get; }
+        public bool EmptyInstallLocked { get; }
+        public string EmptyInstallAdmins { get; }
 
         public SiteFixture()
         {
             var b = new Browser();
             b.Get("install/default.aspx");
-            if (b.Html.Contains("txt_uid"))
-                FirstInstall = b.Submit(new()
-                {
-                    ["txt_uid"] = AdminUid, ["txt_pwd"] = AdminPwd, ["txt_site_name"] = "星河返现",
-                    ["txt_home_title"] = "返现首页", ["txt_domain"] = "cashback.example", ["txt_url"] = "http://127.0.0.1:8080",
-                }, "Button1");
+            if (!b.Html.Contains("txt_uid")) return;
+            var fields = new Dictionary<string, string>
+            {
+                ["txt_uid"] = "", ["txt_pwd"] = "", ["txt_site_name"] = "星河返现",
+                ["txt_home_title"] = "返现首页", ["txt_domain"] = "cashback.example", ["txt_url"] = "http://127.0.0.1:8080",
+            };
+            EmptyInstall = b.Submit(fields, "Button1");
+            EmptyInstallLocked = System.IO.File.Exists(Db.SiteFile("install/install_lock.txt"));
+            EmptyInstallAdmins = Db.Scalar("SELECT COUNT(*) FROM fx_user WHERE is_admin=1");
+            fields["txt_uid"] = AdminUid;
+            fields["txt_pwd"] = AdminPwd;
+            FirstInstall = b.Submit(fields, "Button1");
         }
     }
 
