@@ -20,6 +20,24 @@ namespace NormeVo.Tests
             return b;
         }
 
+        static string Md5(string text)
+        {
+            return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(text)));
+        }
+
+        /// <summary>The sign the login container adds to its callback.</summary>
+        static string TaobaoSign(string nick)
+        {
+            string secret = Db.Scalar("SELECT taobaoke_app_secret FROM fx_config");
+            return Md5(secret + "taobao_user_nick" + nick + secret);
+        }
+
+        /// <summary>The sign the Sina passport adds to its callback.</summary>
+        static string PassportSign(string sinaId)
+        {
+            return Md5(Db.Scalar("SELECT passport_id || passport_key FROM fx_config") + sinaId).ToLower();
+        }
+
         [Fact]
         public void Install_SetsConfigAndAdmin_ThenSaysInstalled()
         {
@@ -34,6 +52,9 @@ namespace NormeVo.Tests
             Assert.NotEqual("", Db.Scalar("SELECT install_time FROM fx_config"));
             Assert.Equal("1", Db.Scalar("SELECT is_admin FROM fx_user WHERE uid='admin'"));
             Assert.Contains("系统已经安装", new Browser().Get("install/default.aspx"));
+            // a post to the installed form changes nothing
+            Assert.Contains("系统已经安装", site.AgainInstall);
+            Assert.Equal("星河返现", site.AgainInstallSiteName);
         }
 
         [Fact]
@@ -107,12 +128,15 @@ namespace NormeVo.Tests
 
             var again = new Browser();
             again.Get("taobao/open_back/default.aspx?taobao_user_nick=" + nick);
+            Assert.Contains("签名错误", again.Html);
+            again.Get("taobao/open_back/default.aspx?taobao_user_nick=" + nick + "&sign=" + TaobaoSign(nick));
             Assert.EndsWith("/user/", again.Url.AbsolutePath);
+            Assert.StartsWith(uid + "&", again.Cookies.GetCookies(again.Url)["NormeVoUserToken"].Value);
 
             string member = Browser.Unique("tbm"), nick2 = Browser.Unique("tb");
             Browser.Member(member, "pw12345");
             var bind = new Browser();
-            bind.Get("taobao/open_back/default.aspx?taobao_user_nick=" + nick2);
+            bind.Get("taobao/open_back/default.aspx?taobao_user_nick=" + nick2 + "&sign=" + TaobaoSign(nick2));
             bind.Submit(new() { ["tb_uid"] = member, ["tb_pwd"] = "bad" }, "btn_bind");
             Assert.Contains("用户信息错误", bind.Html);
             bind.Submit(new() { ["tb_uid"] = member, ["tb_pwd"] = "pw12345" }, "btn_bind");
@@ -127,21 +151,23 @@ namespace NormeVo.Tests
             var b = new Browser();
             b.Get("login_sina.aspx");
             Assert.StartsWith("http://127.0.0.1:5656/bind_sina_weibo_iframe/go_sina.aspx?fxid=1001", b.Url.ToString());
-            b.Submit(new() { ["sina_id"] = sinaId, ["sina_name"] = "微博用户" });
+            b.Submit(new() { ["sina_id"] = sinaId, ["sina_name"] = "微博&用户" });
             Assert.EndsWith("/passport_callback/default.aspx", b.Url.AbsolutePath);
             b.Submit(new(), "btn_reg");
-            Assert.StartsWith("微博用户_", Regex.Match(b.Html, "class=\"uid\">([^<]*)<").Groups[1].Value);
+            Assert.StartsWith("微博&amp;用户_", Regex.Match(b.Html, "class=\"uid\">([^<]*)<").Groups[1].Value);
             b.Submit(new(), "Button2");
             Assert.EndsWith("/user/edit_pwd.aspx", b.Url.AbsolutePath);
 
             var again = new Browser();
             again.Get("passport_callback/default.aspx?sina_id=" + sinaId + "&sina_name=x");
+            Assert.Contains("签名错误", again.Html);
+            again.Get("passport_callback/default.aspx?sina_id=" + sinaId + "&sina_name=x&sign=" + PassportSign(sinaId));
             Assert.EndsWith("/user/", again.Url.AbsolutePath);
 
             string member = Browser.Unique("wbm"), sina2 = Browser.Unique("8");
             Browser.Member(member, "pw12345");
             var bind = new Browser();
-            bind.Get("passport_callback/default.aspx?sina_id=" + sina2 + "&sina_name=x");
+            bind.Get("passport_callback/default.aspx?sina_id=" + sina2 + "&sina_name=x&sign=" + PassportSign(sina2));
             bind.Submit(new() { ["tb_uid"] = member, ["tb_pwd"] = "pw12345" }, "btn_bind");
             Assert.EndsWith("/user/", bind.Url.AbsolutePath);
             Assert.Equal(sina2, Db.Scalar($"SELECT bind_sina FROM fx_user WHERE uid='{member}'"));
@@ -172,11 +198,11 @@ namespace NormeVo.Tests
         {
             var b = Browser.Member(Browser.Unique("prof"));
             b.Get("user/modify.aspx");
-            b.Submit(new() { ["txt_email"] = "p@example.com", ["txt_qq"] = "10001", ["txt_tel"] = "13700000000", ["txt_alipay"] = "pay@example.com", ["txt_alipay_name"] = "张三" }, "Button1");
+            b.Submit(new() { ["txt_email"] = "p@example.com", ["txt_qq"] = "10001", ["txt_tel"] = "13700000000", ["txt_alipay"] = "pay@example.com", ["txt_alipay_name"] = "张三 \"A&B\"" }, "Button1");
             Assert.Contains("修改成功", b.Html);
             b.Get("user/modify.aspx");
             Assert.Contains("value=\"pay@example.com\"", b.Html);
-            Assert.Contains("value=\"张三\"", b.Html);
+            Assert.Contains("value=\"张三 &quot;A&amp;B&quot;\"", b.Html);
             Assert.Contains("value=\"10001\"", b.Html);
 
             b.Submit(new() { ["txt_alipay"] = "" }, "Button1");

@@ -79,15 +79,18 @@ namespace NormeVo.Tests
             Browser.Member(uid, "first1");
             Browser.Member(other);
             string id = Db.Scalar($"SELECT id FROM fx_user WHERE uid='{uid}'"), otherId = Db.Scalar($"SELECT id FROM fx_user WHERE uid='{other}'");
+            Db.Scalar($"UPDATE fx_user SET qq='10001 & 10002' WHERE id={id}");
 
             admin.Get("admin/user.aspx");
             Assert.Contains($"<td class=\"id\">{id}</td><td class=\"uid\">{uid}</td>", admin.Html);
+            Assert.Contains("<td>10001 &amp; 10002</td>", admin.Html);
             Assert.True(Regex.Matches(admin.Html, "<tr class=\"user\">").Count <= 20);
             Assert.Contains($"<strong>{Db.Scalar("SELECT COUNT(1) FROM fx_user")}</strong>条记录", admin.Html);
 
             admin.Get("admin/user_details.aspx?id=" + id);
             Assert.Contains($"<td class=\"uid\">{uid}</td>", admin.Html);
             Assert.Contains($"<td class=\"email\">{uid}@example.com</td>", admin.Html);
+            Assert.Contains("<td class=\"qq\">10001 &amp; 10002</td>", admin.Html);
             admin.Submit(new() { ["txt_new_pwd"] = "second2" }, "btn1");
             Assert.Contains("更新成功", admin.Html);
             var b = new Browser();

@@ -110,6 +110,9 @@ namespace NormeVo.Tests
         public string EmptyInstall { get; }
         public bool EmptyInstallLocked { get; }
         public string EmptyInstallAdmins { get; }
+        /// <summary>The install form posted once more after the install, and the site name then.</summary>
+        public string AgainInstall { get; }
+        public string AgainInstallSiteName { get; }
 
         public SiteFixture()
         {
@@ -127,6 +130,9 @@ namespace NormeVo.Tests
             fields["txt_uid"] = AdminUid;
             fields["txt_pwd"] = AdminPwd;
             FirstInstall = b.Submit(fields, "Button1");
+            fields["txt_site_name"] = "重新安装";
+            AgainInstall = b.Submit(fields, "Button1");
+            AgainInstallSiteName = Db.Scalar("SELECT site_name FROM fx_config");
         }
     }
 

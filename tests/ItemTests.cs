@@ -19,7 +19,7 @@ namespace NormeVo.Tests
             Assert.Contains("<span class=\"price\">39.00</span>", b.Html);
             Assert.Contains("<span class=\"nick\">棉麻小铺</span>", b.Html);
             Assert.Contains("http://127.0.0.1:5656/img/20001037.jpg", b.Html);
-            Assert.Contains(("gotoitem.aspx?id=200010370000000&ClickUrl=" + WebUtility.UrlEncode("http://127.0.0.1:5656/item.aspx?id=20001037&outer_code=0")).ToLower(), b.Html.ToLower());
+            Assert.Contains(("gotoitem.aspx?id=200010370000000&ClickUrl=" + WebUtility.UrlEncode("http://s.click.taobao.com/item.aspx?id=20001037&outer_code=0")).ToLower(), b.Html.ToLower());
 
             b.Get("search.aspx?q=" + Q("保温杯"));
             Assert.DoesNotContain("class=\"item\"", b.Html);
@@ -42,10 +42,11 @@ namespace NormeVo.Tests
         [Fact]
         public void GotoItem_ShowsDetailsAndCashback_PostRecordsMobileAndGoesToClickUrl_MemberGoesStraight()
         {
-            string click = "http://127.0.0.1:5656/item.aspx?id=20001888&outer_code=0";
+            string click = "http://s.click.taobao.com/item.aspx?id=20001888&outer_code=0";
             var b = new Browser();
             b.Get("gotoitem.aspx?id=200018880000325&ClickUrl=" + Q(click));
             Assert.Contains("机械键盘 青轴 87键", b.Html);
+            Assert.Contains("<span class=\"nick\">键客&amp;外设</span>", b.Html);
             Assert.Contains("<span class=\"state\">广东</span> <span class=\"city\">深圳</span>", b.Html);
             Assert.Contains("<span class=\"list_time\">2026-12-01 10:00:00</span>", b.Html);
             Assert.Contains("<span class=\"cashback\">3.25</span>元", b.Html);
@@ -58,6 +59,11 @@ namespace NormeVo.Tests
             var member = Browser.Member(Browser.Unique("buyer"));
             member.Get("gotoitem.aspx?id=200018880000325&ClickUrl=" + Q(click));
             Assert.Equal(click, member.Url.ToString());
+            // only Taobao addresses are followed; an item the gateway doesn't know still opens
+            member.Get("gotoitem.aspx?id=200018880000325&ClickUrl=" + Q("http://127.0.0.1:5656/item.aspx?id=20001888"));
+            Assert.EndsWith("/gotoitem.aspx", member.Url.AbsolutePath);
+            b.Get("gotoitem.aspx?id=999999990000325&ClickUrl=" + Q(click));
+            Assert.Equal(HttpStatusCode.OK, b.Response.StatusCode);
         }
 
         [Fact]
@@ -69,7 +75,7 @@ namespace NormeVo.Tests
             Assert.Equal(20, b.Html.Split("<li class=\"item\">").Length - 1);
             // highest commission rate first: 890 (1/100 %)
             Assert.Contains("宽松长袖T恤 女款 米色", b.Html.Substring(b.Html.IndexOf("<li class=\"item\">"), 400));
-            Assert.Contains("<a class=\"title\" href=\"http://127.0.0.1:5656/item.aspx?id=20001888&outer_code=\">机械键盘 青轴 87键</a>", b.Html);
+            Assert.Contains("<a class=\"title\" href=\"http://s.click.taobao.com/item.aspx?id=20001888&outer_code=\">机械键盘 青轴 87键</a>", b.Html);
             Assert.Contains("<span class=\"commission\">19.44</span>", b.Html);
             Assert.Contains("&page=2\">下一页</a>", b.Html);
 

@@ -142,7 +142,8 @@ namespace NormeVo.Tests
 
             var weibo = new Browser();
             string sinaId = Browser.Unique("7");
-            weibo.Get("passport_callback/default.aspx?sina_id=" + sinaId + "&sina_name=wb");
+            weibo.Get("login_sina.aspx");
+            weibo.Submit(new() { ["sina_id"] = sinaId, ["sina_name"] = "wb" });
             weibo.Submit(new(), "btn_reg");
             weibo.Get("claim.aspx?id=" + id2);
             weibo.Submit(new() { ["txt_trade_id"] = trade2, ["txt_alipay"] = "w@example.com", ["txt_alipay_name"] = "王五" }, "btn1");
@@ -161,15 +162,18 @@ namespace NormeVo.Tests
             Import(admin, Today, Today);
             int count = int.Parse(Db.Scalar("SELECT COUNT(1) FROM fx_report"));
             var ids = Db.Scalar("SELECT id FROM fx_report ORDER BY id DESC").Split('\n');
+            Db.Scalar("UPDATE fx_report SET shop_title='A&B', item_title=item_title || ' & 袜子' WHERE id=" + ids[1]);
 
             admin.Get("admin/report.aspx");
             var page1 = Regex.Matches(admin.Html, "<td class=\"id\">(\\d+)</td>").Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(ids.Take(20), page1);
+            Assert.Contains("<td title=\"纯棉短袖T恤 男款 黄色 &amp; 袜子\">", admin.Html);
             Assert.Contains($"<strong>{count}</strong>条记录", admin.Html);
             admin.Get("admin/report.aspx?page=2");
             var page2 = Regex.Matches(admin.Html, "<td class=\"id\">(\\d+)</td>").Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(ids.Skip(20).Take(20), page2);
 
+            Assert.Contains("<td class=\"shop_title\">A&amp;B</td>", admin.Get("admin/report_details.aspx?id=" + ids[1]));
             admin.Get("admin/report_details.aspx?id=" + ids[0]);
             Assert.Contains("<td class=\"item_title\">纯棉短袖T恤 男款 黄色</td>", admin.Html);
             Assert.Contains("<td class=\"seller_nick\">棉麻小铺</td>", admin.Html);

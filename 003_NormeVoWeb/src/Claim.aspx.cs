@@ -38,7 +38,7 @@ namespace NormeVo.Web
                 string taobao_tid = model.trade_id.ToString().Substring(0, 2) + "***********" + model.trade_id.ToString().Substring(model.trade_id.ToString().Length - 1, 1);
 
 
-                html = html.Replace("{item:item_title}", model.item_title)
+                html = html.Replace("{item:item_title}", Server.HtmlEncode(model.item_title))
                     .Replace("{item:item_num}", model.item_num.ToString())
                     .Replace("{item:trade_id_hidden}", taobao_tid)
                     .Replace("{item:pay_price}", model.pay_price.ToString())
@@ -100,7 +100,7 @@ namespace NormeVo.Web
 
                     ReportModel item = ReportDAL.GetDetails(cid);
 
-                    html = html.Replace("{item:item_title}", item.item_title).Replace("{item:fact_commission}", item.fact_commission.ToString());
+                    html = html.Replace("{item:item_title}", Server.HtmlEncode(item.item_title)).Replace("{item:fact_commission}", item.fact_commission.ToString());
 
 
                     ClaimModel cmodel = new ClaimModel();

@@ -9,6 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using NormeVo.Models;
 using NormeVo.Globals;
 using NormeVo.OleDbDAL;
+using Taobao.Top.Api.Util;
 
 
 namespace NormeVo.Web
@@ -22,8 +23,9 @@ namespace NormeVo.Web
             {
                 //将顶级入口页面的sessionkey存入当前session
                 Session["SessionKey"] = Request.QueryString["top_session"];
-                //获取当前登录用户的昵称
-                if (!String.IsNullOrEmpty(Request.QueryString["top_parameters"]))
+                ConfigModel cfg = ConfigDAL.Load();
+                //获取当前登录用户的昵称（参数须带有效的 top_sign）
+                if (!String.IsNullOrEmpty(Request.QueryString["top_parameters"]) && TopUtils.VerifyTopResponse(Request.QueryString["top_parameters"], Request.QueryString["top_session"], Request.QueryString["top_sign"], cfg.taobaoke_app_key, cfg.taobaoke_app_secret))
                 {
                     string top_parameters = Globals.V6.Base64Decode(Request.QueryString["top_parameters"]);
                     string[] top_parameter_array = top_parameters.Split('&');
@@ -43,7 +45,6 @@ namespace NormeVo.Web
                 }
 
                 //判断是不是管理员
-                ConfigModel cfg = ConfigDAL.Load();
                 if (nick_name == cfg.taobaoke_nick_name)
                 {
                     //是管理员

@@ -53,7 +53,7 @@ namespace NormeVo.Web
             string outerCode = "";
             string new_Commission = "";
 
-            if(umodel.id>0){
+            if(umodel.id>0 && IsTaobaoUrl(ClickUrl)){
                 Response.Redirect(ClickUrl);
             }
 
@@ -68,15 +68,16 @@ namespace NormeVo.Web
 
 
                 TaobaokeItemDetail di = TKDetail(config, numIid, TKUserId);
-                html = html.Replace("{item:Title}", di.Item.Title)
-                    .Replace("{item:PicUrl}", di.Item.PicUrl)
-                    .Replace("{item:Nick}", di.Item.Nick)
-                    .Replace("{item:Price}", di.Item.Price)
+                if (di != null)
+                html = html.Replace("{item:Title}", HttpUtility.HtmlEncode(di.Item.Title))
+                    .Replace("{item:PicUrl}", HttpUtility.HtmlEncode(di.Item.PicUrl))
+                    .Replace("{item:Nick}", HttpUtility.HtmlEncode(di.Item.Nick))
+                    .Replace("{item:Price}", HttpUtility.HtmlEncode(di.Item.Price))
                     .Replace("{item:Num}", di.Item.Num.ToString())
-                    .Replace("{item:ListTime}", di.Item.ListTime)
-                    .Replace("{item:DelistTime}", di.Item.DelistTime)
-                    .Replace("{item:Location.State}", di.Item.Location.State)
-                    .Replace("{item:Location.City}", di.Item.Location.City)
+                    .Replace("{item:ListTime}", HttpUtility.HtmlEncode(di.Item.ListTime))
+                    .Replace("{item:DelistTime}", HttpUtility.HtmlEncode(di.Item.DelistTime))
+                    .Replace("{item:Location.State}", HttpUtility.HtmlEncode(di.Item.Location.State))
+                    .Replace("{item:Location.City}", HttpUtility.HtmlEncode(di.Item.Location.City))
                     .Replace("{item:SellerCreditScore}", di.SellerCreditScore.ToString())
                     .Replace("{new_Commission}", new_Commission)
                     .Replace("{config:normevo_unit}", config.normevo_unit);
@@ -131,10 +132,20 @@ namespace NormeVo.Web
 
                 GotoItemDAL.buy(product_id, mobile);
 
-                //淘宝联盟链接
-                Response.Redirect(Request.Form["ClickUrl"]);
+                //淘宝联盟链接（只跳转到淘宝的地址）
+                if (IsTaobaoUrl(Request.Form["ClickUrl"]))
+                    Response.Redirect(Request.Form["ClickUrl"]);
 
             }
+        }
+
+        /// <summary>
+        /// 推广链接是否指向淘宝（taobao.com 及其子域名）
+        /// </summary>
+        static bool IsTaobaoUrl(string url)
+        {
+            Uri uri;
+            return Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Host == "taobao.com" || uri.Host.EndsWith(".taobao.com"));
         }
 
         public TaobaokeItem TaobaokeItemConvert(string numId, string outerCode)

@@ -28,7 +28,7 @@ namespace NormeVo.Web
             foreach (ReportModel user in reportist)
             {
                 string loop_item_content = loop_content
-                    .Replace("{item:item_title}", user.item_title)
+                    .Replace("{item:item_title}", Server.HtmlEncode(user.item_title))
                     .Replace("{item:id}", user.id.ToString())
                     .Replace("{item:num_iid}", user.num_iid.ToString())
                     .Replace("{item:pay_price}", user.pay_price.ToString())

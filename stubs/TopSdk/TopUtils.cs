@@ -44,6 +44,13 @@ namespace Taobao.Top.Api.Util
                 return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(text.ToString()))).Replace("-", "");
         }
 
+        /// <summary>Checks a container callback: top_sign is the Base64 MD5 of app key + top_parameters + top_session + secret.</summary>
+        public static bool VerifyTopResponse(string topParams, string topSession, string topSign, string appKey, string appSecret)
+        {
+            using (MD5 md5 = MD5.Create())
+                return topSign == Convert.ToBase64String(md5.ComputeHash(Encoding.UTF8.GetBytes(appKey + topParams + topSession + appSecret)));
+        }
+
         /// <summary>Request properties as API parameters: PageSize → page_size; empty ones left out.</summary>
         public static Dictionary<string, string> ToParameters(object request)
         {

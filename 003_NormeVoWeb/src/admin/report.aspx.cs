@@ -50,12 +50,12 @@ namespace NormeVo.Web.admin
                 int status = int.Parse(dr["status"].ToString());
 
                 string loop_item_content = loop_content
-                    .Replace("{item:item_title_cut}", V6.CutStr(dr["item_title"].ToString(), 30, "..."))
+                    .Replace("{item:item_title_cut}", Server.HtmlEncode(V6.CutStr(dr["item_title"].ToString(), 30, "...")))
                     .Replace("{item:id}", dr["id"].ToString())
-                    .Replace("{item:item_title}", dr["item_title"].ToString())
+                    .Replace("{item:item_title}", Server.HtmlEncode(dr["item_title"].ToString()))
                     .Replace("{item:num_iid}", dr["num_iid"].ToString())
                     .Replace("{item:trade_id}", dr["trade_id"].ToString())
-                    .Replace("{item:outer_code}", dr["outer_code"].ToString())
+                    .Replace("{item:outer_code}", Server.HtmlEncode(dr["outer_code"].ToString()))
                     .Replace("{item:pay_price}", dr["pay_price"].ToString())
                     .Replace("{item:pay_time}", DateTime.Parse(dr["pay_time"].ToString()).ToString("yyyy-MM-dd HH:mm"))
                     .Replace("{item:status_text}", NormeVo.Globals.StringFormat.ReportStatus(status))

@@ -36,13 +36,13 @@ namespace NormeVo.Web.admin
             NormeVo.Models.ReportModel ReportModel = NormeVo.OleDbDAL.ReportDAL.GetDetails(id);
 
             pageContent = pageContent.Replace("{item:id}", ReportModel.id.ToString());
-            pageContent = pageContent.Replace("{item:item_title}", ReportModel.item_title);
-            pageContent = pageContent.Replace("{item:shop_title}", ReportModel.shop_title);
-            pageContent = pageContent.Replace("{item:category_name}", ReportModel.category_name);
-            pageContent = pageContent.Replace("{item:seller_nick}", ReportModel.seller_nick);
+            pageContent = pageContent.Replace("{item:item_title}", HttpUtility.HtmlEncode(ReportModel.item_title));
+            pageContent = pageContent.Replace("{item:shop_title}", HttpUtility.HtmlEncode(ReportModel.shop_title));
+            pageContent = pageContent.Replace("{item:category_name}", HttpUtility.HtmlEncode(ReportModel.category_name));
+            pageContent = pageContent.Replace("{item:seller_nick}", HttpUtility.HtmlEncode(ReportModel.seller_nick));
             pageContent = pageContent.Replace("{item:num_iid}", ReportModel.num_iid.ToString());
             pageContent = pageContent.Replace("{item:trade_id}", ReportModel.trade_id.ToString());
-            pageContent = pageContent.Replace("{item:outer_code}", ReportModel.outer_code);
+            pageContent = pageContent.Replace("{item:outer_code}", HttpUtility.HtmlEncode(ReportModel.outer_code));
             pageContent = pageContent.Replace("{item:pay_price}", ReportModel.pay_price.ToString());
             pageContent = pageContent.Replace("{item:pay_time}", ReportModel.pay_time.ToString());
             pageContent = pageContent.Replace("{item:status_text}", NormeVo.Globals.StringFormat.ReportStatus(ReportModel.status));
@@ -53,9 +53,9 @@ namespace NormeVo.Web.admin
             pageContent = pageContent.Replace("{item:bonus}", ReportModel.bonus.ToString());
             pageContent = pageContent.Replace("{item:bonus_percentage}", ReportModel.bonus_percentage.ToString());
             pageContent = pageContent.Replace("{item:item_num}", ReportModel.item_num.ToString());
-            pageContent = pageContent.Replace("{item:alipay}", ReportModel.alipay);
-            pageContent = pageContent.Replace("{item:alipay_name}", ReportModel.alipay_name);
-            pageContent = pageContent.Replace("{item:ip}", ReportModel.ip);
+            pageContent = pageContent.Replace("{item:alipay}", HttpUtility.HtmlEncode(ReportModel.alipay));
+            pageContent = pageContent.Replace("{item:alipay_name}", HttpUtility.HtmlEncode(ReportModel.alipay_name));
+            pageContent = pageContent.Replace("{item:ip}", HttpUtility.HtmlEncode(ReportModel.ip));
 
             writer.Write(pageContent);
         }

@@ -53,14 +53,14 @@ namespace NormeVo.Web.admin
                     is_admin_text = "<font color=green>是</font>";
 
                 string loop_item_content = loop_content
-                    .Replace("{item:uid}", dr["uid"].ToString())
+                    .Replace("{item:uid}", Server.HtmlEncode(dr["uid"].ToString()))
                     .Replace("{item:id}", dr["id"].ToString())
-                    .Replace("{item:alipay}", dr["alipay"].ToString())
-                    .Replace("{item:alipay_name}", dr["alipay_name"].ToString())
-                    .Replace("{item:introducer}", dr["introducer"].ToString())
-                    .Replace("{item:qq}", dr["qq"].ToString())
+                    .Replace("{item:alipay}", Server.HtmlEncode(dr["alipay"].ToString()))
+                    .Replace("{item:alipay_name}", Server.HtmlEncode(dr["alipay_name"].ToString()))
+                    .Replace("{item:introducer}", Server.HtmlEncode(dr["introducer"].ToString()))
+                    .Replace("{item:qq}", Server.HtmlEncode(dr["qq"].ToString()))
                     .Replace("{item:reg_time}", DateTime.Parse(dr["reg_time"].ToString()).ToString("yyyy-MM-dd HH:mm"))
-                    .Replace("{item:reg_ip}", dr["reg_ip"].ToString())
+                    .Replace("{item:reg_ip}", Server.HtmlEncode(dr["reg_ip"].ToString()))
                     .Replace("{item:is_admin_text}", is_admin_text)
 
                                                             ;

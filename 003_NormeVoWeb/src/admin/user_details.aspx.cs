@@ -40,17 +40,17 @@ namespace NormeVo.Web.admin
 
 
             htmlContent = htmlContent.Replace("{item:id}", m.id.ToString());
-            htmlContent = htmlContent.Replace("{item:uid}", m.uid);
-            htmlContent = htmlContent.Replace("{item:email}", m.email);
-            htmlContent = htmlContent.Replace("{item:alipay}", m.alipay);
-            htmlContent = htmlContent.Replace("{item:alipay_name}", m.alipay_name);
+            htmlContent = htmlContent.Replace("{item:uid}", HttpUtility.HtmlEncode(m.uid));
+            htmlContent = htmlContent.Replace("{item:email}", HttpUtility.HtmlEncode(m.email));
+            htmlContent = htmlContent.Replace("{item:alipay}", HttpUtility.HtmlEncode(m.alipay));
+            htmlContent = htmlContent.Replace("{item:alipay_name}", HttpUtility.HtmlEncode(m.alipay_name));
             htmlContent = htmlContent.Replace("{item:introducer}", m.introducer.ToString());
-            htmlContent = htmlContent.Replace("{item:qq}", m.qq);
-            htmlContent = htmlContent.Replace("{item:tel}", m.tel);
+            htmlContent = htmlContent.Replace("{item:qq}", HttpUtility.HtmlEncode(m.qq));
+            htmlContent = htmlContent.Replace("{item:tel}", HttpUtility.HtmlEncode(m.tel));
             htmlContent = htmlContent.Replace("{item:reg_time}", m.reg_time.ToString());
-            htmlContent = htmlContent.Replace("{item:reg_ip}", m.reg_ip);
+            htmlContent = htmlContent.Replace("{item:reg_ip}", HttpUtility.HtmlEncode(m.reg_ip));
             htmlContent = htmlContent.Replace("{item:login_time}", m.login_time.ToString());
-            htmlContent = htmlContent.Replace("{item:login_ip}", m.login_ip);
+            htmlContent = htmlContent.Replace("{item:login_ip}", HttpUtility.HtmlEncode(m.login_ip));
             htmlContent = htmlContent.Replace("{item:is_admin_text}", is_admin_text);
 
 

@@ -19,15 +19,12 @@ namespace NormeVo.Web.install
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!IsPostBack)
+            if (System.IO.File.Exists(Server.MapPath("install_lock.txt")) == true)
             {
-                if (System.IO.File.Exists(Server.MapPath("install_lock.txt")) == true)
-                {
-                    string body = "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" />";
-                    body += "系统已经安装，如需重新删除，请删除install/install_lock.txt";
-                    V6.RE(body);
-                    
-                }
+                string body = "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" />";
+                body += "系统已经安装，如需重新删除，请删除install/install_lock.txt";
+                V6.RE(body);
+                
             }
         }
 
@@ -72,7 +69,7 @@ namespace NormeVo.Web.install
                     }
                     else
                     {
-                        msg.Text = "安装失败，请重试:" + "result_config-" + result + ":" + "result_config-" + result;
+                        msg.Text = "安装失败，请重试:" + "result_config-" + result + ":" + "result_admin-" + result_admin;
                     }
                     
 

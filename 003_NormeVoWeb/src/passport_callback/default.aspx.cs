@@ -32,6 +32,9 @@ namespace NormeVo.Web.passport_callback
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            //通行证回调须带有效签名：md5(passport_id + passport_key + sina_id)
+            if (Request.QueryString["sign"] != V6.md5(config.passport_id + config.passport_key + Request.QueryString["sina_id"]))
+                V6.RE("签名错误");
             if (!IsPostBack)
             {
                 string sina_id = Request.QueryString["sina_id"];
@@ -54,7 +57,7 @@ namespace NormeVo.Web.passport_callback
                 {
                     UserModel UserModel2 = UserDAL.GetUserInfo_sina(UserModel);
                     string tokenValue = des3.Encrypt3DES(UserModel2.id.ToString() + "|" + UserModel2.uid + "|" + UserModel2.pwd + "|" + Request.UserHostAddress + "|0");
-                    Response.Cookies["NormeVoUserToken"].Value = HttpUtility.UrlEncode(UserModel.uid);
+                    Response.Cookies["NormeVoUserToken"].Value = HttpUtility.UrlEncode(UserModel2.uid);
                     Response.Cookies["NormeVoUserToken"].Values.Add("UserToken", HttpUtility.UrlEncode(tokenValue));
                     Response.Cookies["NormeVoUserToken"].Expires = System.DateTime.Now.AddMonths(1);
                     Response.Redirect("../user");
@@ -87,7 +90,7 @@ namespace NormeVo.Web.passport_callback
                 {
                     Response.Write("绑定成功");
                     int userId = UserDAL.GetUserId(UserModel.uid);
-                    string tokenValue = des3.Encrypt3DES(userId + "|" + UserModel.uid + "|" + UserModel.pwd + "|" + Request.UserHostAddress + "|0");
+                    string tokenValue = des3.Encrypt3DES(userId + "|" + UserModel.uid + "|" + m_pwd + "|" + Request.UserHostAddress + "|0");
                     Response.Cookies["NormeVoUserToken"].Value = HttpUtility.UrlEncode(UserModel.uid);
                     Response.Cookies["NormeVoUserToken"].Values.Add("UserToken", HttpUtility.UrlEncode(tokenValue));
                     Response.Cookies["NormeVoUserToken"].Expires = System.DateTime.Now.AddMonths(1);
@@ -139,7 +142,7 @@ namespace NormeVo.Web.passport_callback
             }
 
 
-            this.uid.Text = uid;
+            this.uid.Text = HttpUtility.HtmlEncode(uid);
             pwd.Text = chars;
         }
 

@@ -43,13 +43,13 @@ namespace NormeVo.Web.user
 
             NormeVo.Models.UserModel UserModel = NormeVo.OleDbDAL.UserDAL.GetDetails(UserCookiesInfoModel.id);
 
-            pageContent = pageContent.Replace("{user:email}", UserModel.email);
-            pageContent = pageContent.Replace("{user:qq}", UserModel.qq);
-            pageContent = pageContent.Replace("{user:tel}", UserModel.tel);
-            pageContent = pageContent.Replace("{user:alipay}", UserModel.alipay);
-            pageContent = pageContent.Replace("{user:alipay_name}", UserModel.alipay_name);
-            pageContent = pageContent.Replace("{user:bind_taobao}", UserModel.bind_taobao);
-            pageContent = pageContent.Replace("{user:bind_sina}", UserModel.bind_sina);
+            pageContent = pageContent.Replace("{user:email}", HttpUtility.HtmlEncode(UserModel.email));
+            pageContent = pageContent.Replace("{user:qq}", HttpUtility.HtmlEncode(UserModel.qq));
+            pageContent = pageContent.Replace("{user:tel}", HttpUtility.HtmlEncode(UserModel.tel));
+            pageContent = pageContent.Replace("{user:alipay}", HttpUtility.HtmlEncode(UserModel.alipay));
+            pageContent = pageContent.Replace("{user:alipay_name}", HttpUtility.HtmlEncode(UserModel.alipay_name));
+            pageContent = pageContent.Replace("{user:bind_taobao}", HttpUtility.HtmlEncode(UserModel.bind_taobao));
+            pageContent = pageContent.Replace("{user:bind_sina}", HttpUtility.HtmlEncode(UserModel.bind_sina));
 
             writer.Write(pageContent);
         }

@@ -107,9 +107,10 @@ namespace NormeVo.Web.ChongZhi.mobile_card_search
             if (!String.IsNullOrEmpty(str))
             {
                 int xPosition = str.IndexOf(start, 0, str.Length);
-                int yPosition = str.IndexOf(end, xPosition);
+                int yPosition = xPosition < 0 ? -1 : str.IndexOf(end, xPosition);
 
-                str = str.Substring(xPosition, yPosition - xPosition);
+                //找不到开始或结束标记（如没有结果的页面）时取空串
+                str = yPosition < 0 ? "" : str.Substring(xPosition, yPosition - xPosition);
 
                 //去除字符串左右两边的空格
                 str = str.Trim();

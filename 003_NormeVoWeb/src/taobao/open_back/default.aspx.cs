@@ -22,8 +22,9 @@ namespace NormeVo.Web.taobao.open_back
             ConfigModel ConfigModel = ConfigDAL.Load();
             Crypto3DES des3 = new Crypto3DES();
             des3.Key = ConfigModel.des3_key;
-
-
+            //登录容器的回调须带有效签名，签法与 login_taobao.aspx 相同
+            if (Request.QueryString["sign"] != FormsAuthentication.HashPasswordForStoringInConfigFile(ConfigModel.taobaoke_app_secret + "taobao_user_nick" + taobao_nick + ConfigModel.taobaoke_app_secret, "md5"))
+                V6.RE("签名错误");
 
             UserModel UserModel = new UserModel();
             UserModel.bind_sina = wwid;
@@ -38,7 +39,7 @@ namespace NormeVo.Web.taobao.open_back
                 UserModel UserModel2 = UserDAL.GetUserInfo(UserModel);
 
                 string tokenValue = des3.Encrypt3DES(UserModel2.id.ToString() + "|" + UserModel2.uid + "|" + UserModel2.pwd + "|" + Request.UserHostAddress + "|" + UserModel2.is_admin);
-                Response.Cookies["NormeVoUserToken"].Value = HttpUtility.UrlEncode(UserModel.uid);
+                Response.Cookies["NormeVoUserToken"].Value = HttpUtility.UrlEncode(UserModel2.uid);
                 Response.Cookies["NormeVoUserToken"].Values.Add("UserToken", HttpUtility.UrlEncode(tokenValue));
                 Response.Cookies["NormeVoUserToken"].Expires = System.DateTime.Now.AddMonths(1);
                 Response.Redirect("../../user");
@@ -78,7 +79,7 @@ namespace NormeVo.Web.taobao.open_back
                 {
                     Response.Write("绑定成功");
                     int userId = UserDAL.GetUserId(UserModel.uid);
-                    string tokenValue = des3.Encrypt3DES(userId + "|" + UserModel.uid + "|" + UserModel.pwd + "|" + Request.UserHostAddress + "|0");
+                    string tokenValue = des3.Encrypt3DES(userId + "|" + UserModel.uid + "|" + m_pwd + "|" + Request.UserHostAddress + "|0");
                     Response.Cookies["NormeVoUserToken"].Value = HttpUtility.UrlEncode(UserModel.uid);
                     Response.Cookies["NormeVoUserToken"].Values.Add("UserToken", HttpUtility.UrlEncode(tokenValue));
                     Response.Cookies["NormeVoUserToken"].Expires = System.DateTime.Now.AddMonths(1);
@@ -127,7 +128,7 @@ namespace NormeVo.Web.taobao.open_back
             }
 
 
-            this.uid.Text = uid;
+            this.uid.Text = HttpUtility.HtmlEncode(uid);
             pwd.Text = chars;
         }
 

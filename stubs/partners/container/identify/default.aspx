@@ -1,6 +1,6 @@
 <%@ Page Language="C#" %>
 <%-- Partner stand-in for Taobao's login container: checks the site's sign, asks for a nick and
-     returns to the site's taobao/open_back page with taobao_user_nick. --%>
+     returns to the site's taobao/open_back page with taobao_user_nick, signed as the site signs its request. --%>
 <script runat="server">
     string error = "";
     void Page_Load(object sender, EventArgs e)
@@ -14,7 +14,8 @@
             error = "invalid sign";
         }
         else if (!string.IsNullOrEmpty(Request.Form["nick"]))
-            Response.Redirect(Partners.Setting("SiteUrl") + "/taobao/open_back/default.aspx?taobao_user_nick=" + Server.UrlEncode(Request.Form["nick"]));
+            Response.Redirect(Partners.Setting("SiteUrl") + "/taobao/open_back/default.aspx?taobao_user_nick=" + Server.UrlEncode(Request.Form["nick"])
+                + "&sign=" + Partners.Md5(secret + "taobao_user_nick" + Request.Form["nick"] + secret, true));
     }
 </script>
 <html><head><meta charset="utf-8" /><title>淘宝登录</title></head>
