@@ -84,7 +84,8 @@ namespace NormeVo.OleDbDAL
                     passCount--;
                 }
             }
-            return result.Substring(1);
+            //一条也没取到（如计数后记录被删）时返回 NULL，得到空页
+            return result.Length > 0 ? result.Substring(1) : "NULL";
         }
 
 

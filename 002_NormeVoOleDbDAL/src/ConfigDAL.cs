@@ -14,7 +14,7 @@ namespace NormeVo.OleDbDAL
         /// <summary>
         /// 请求上下文
         /// </summary>
-        private static HttpContext context = HttpContext.Current;
+        private static HttpContext context { get { return HttpContext.Current; } }
         
         /// <summary>
         /// 加载配置文件

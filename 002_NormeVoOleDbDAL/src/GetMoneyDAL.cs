@@ -39,7 +39,7 @@ namespace NormeVo.OleDbDAL
                 model.money = decimal.Parse(reader["money"].ToString());
                 model.get_time = DateTime.Parse(reader["get_time"].ToString());
                 model.status = int.Parse(reader["status"].ToString());
-                model.report_ids = reader["status"].ToString();
+                model.report_ids = reader["report_ids"].ToString();
                 
                 gets.Add(model);
             }

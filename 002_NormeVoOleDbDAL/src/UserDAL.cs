@@ -232,10 +232,9 @@ namespace NormeVo.OleDbDAL
         }
 
         /// <summary>
-        /// Runs its SELECT through ExecuteNonQuery and returns that result, not the bind_taobao
-        /// value.
+        /// Returns the account's bind_taobao value ("" when the account is not found).
         /// </summary>
-        public static int Show_bind_taobao(int id)
+        public static string Show_bind_taobao(int id)
         {
             HttpContext context = HttpContext.Current;
             string url = context.Request.Path;
@@ -250,9 +249,9 @@ namespace NormeVo.OleDbDAL
             cmd.Parameters.Add("@id", OleDbType.Integer).Value = id;
 
             conn.Open();
-            int count = cmd.ExecuteNonQuery();
+            string bind_taobao = Convert.ToString(cmd.ExecuteScalar());
             conn.Close();
-            return count;
+            return bind_taobao;
         }
 
         /// <summary>

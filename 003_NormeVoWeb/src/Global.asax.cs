@@ -87,7 +87,9 @@ namespace NormeVo.Web
              System.Threading.Thread.Sleep(2000);
 
             //发起自动更新请求
-             //应用结束时没有请求，取网站设置中的网址
+             //应用结束时没有请求，取网站设置中的网址；数据访问层要用上下文找到数据库
+             if (HttpContext.Current == null)
+                 HttpContext.Current = new HttpContext(new System.Web.Hosting.SimpleWorkerRequest("task.aspx", "", TextWriter.Null));
              string baseurl = ConfigDAL.Load().url.TrimEnd('/');
              string purl = string.Format("{0}/task.aspx", baseurl);
              HttpWebRequest myReq = WebRequest.Create(purl) as HttpWebRequest;

@@ -29,6 +29,15 @@ namespace System.Data.OleDb
         public void Open() { Inner.Open(); }
         public void Close() { Inner.Close(); }
         public void Dispose() { Inner.Dispose(); }
+        public OleDbTransaction BeginTransaction() { return new OleDbTransaction(Inner.BeginTransaction()); }
+    }
+
+    /// <summary>A SQLite transaction; closing the connection before Commit rolls it back.</summary>
+    public class OleDbTransaction
+    {
+        internal readonly SqliteTransaction Inner;
+        internal OleDbTransaction(SqliteTransaction inner) { Inner = inner; }
+        public void Commit() { Inner.Commit(); }
     }
 
     public class OleDbParameter
@@ -78,6 +87,7 @@ namespace System.Data.OleDb
         public string CommandText { get; set; }
         public OleDbConnection Connection { get; set; }
         public OleDbParameterCollection Parameters { get; private set; }
+        public OleDbTransaction Transaction { get; set; }
 
         /// <summary>The SQLite command: TOP n becomes LIMIT n, the i-th distinct @name takes the i-th value.</summary>
         internal SqliteCommand Build()
@@ -87,6 +97,8 @@ namespace System.Data.OleDb
             if (top.Success)
                 sql = "SELECT " + sql.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
             SqliteCommand cmd = new SqliteCommand(sql, Connection.Inner);
+            if (Transaction != null)
+                cmd.Transaction = Transaction.Inner;
             List<string> names = new List<string>();
             foreach (Match m in Marker.Matches(sql))
                 if (m.Value[0] == '@' && !names.Exists(n => string.Equals(n, m.Value, StringComparison.OrdinalIgnoreCase)))

@@ -29,21 +29,34 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
             cmd.Parameters.Add("@money", OleDbType.Decimal).Value = money;
             cmd.Parameters.Add("@get_time", OleDbType.Date).Value = DateTime.Now;
             conn.Open();
-            int r = cmd.ExecuteNonQuery();
-            conn.Close();
-            //已领取
-            insertString = "UPDATE fx_report SET status=2 WHERE status=1 AND outer_code=@user_id";
-            cmd = new OleDbCommand(insertString, conn);
-            cmd.Parameters.Add("@user_id", OleDbType.Integer).Value = user_id;
-            conn.Open();
-            cmd.ExecuteNonQuery();
-            conn.Close();
+            //提现记录与订单状态在同一事务中写入；未提交时关闭连接即回滚
+            OleDbTransaction tran = conn.BeginTransaction();
+            int r;
+            try
+            {
+                cmd.Transaction = tran;
+                r = cmd.ExecuteNonQuery();
+                //已领取
+                insertString = "UPDATE fx_report SET status=2 WHERE status=1 AND outer_code=@user_id";
+                cmd = new OleDbCommand(insertString, conn);
+                cmd.Transaction = tran;
+                cmd.Parameters.Add("@user_id", OleDbType.Integer).Value = user_id;
+                //没有可领取的订单（如同时的另一次提现已领取）时不记提现
+                if (cmd.ExecuteNonQuery() > 0)
+                    tran.Commit();
+                else
+                    r = 0;
+            }
+            finally
+            {
+                conn.Close();
+            }
             //返回新增成功信息
 
             return r;
         }
 
-        public static int update(GetMoneyModel getMoney)
+        public static int update(ClaimModel getMoney)
         {
             //构造辅助函数
             HttpContext c_THC = HttpContext.Current;
@@ -57,8 +70,14 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
             connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
             //执行
             OleDbConnection conn = new OleDbConnection(connString);
-            string updateString = "UPDATE fx_report SET alipay=@alipay, alipay_name=@alipay_name, ip=@ip, status=1, claim_time=(GETDATE()) WHERE status=0 AND trade_id=@trade_id AND id=@id";
+            string updateString = "UPDATE fx_report SET alipay=@alipay, alipay_name=@alipay_name, ip=@ip, status=1, claim_time=@claim_time WHERE status=0 AND trade_id=@trade_id AND id=@id";
             OleDbCommand cmd = new OleDbCommand(updateString, conn);
+            cmd.Parameters.Add("@alipay", OleDbType.VarChar, 50).Value = getMoney.alipay;
+            cmd.Parameters.Add("@alipay_name", OleDbType.VarChar, 128).Value = getMoney.alipay_name;
+            cmd.Parameters.Add("@ip", OleDbType.VarChar, 32).Value = getMoney.ip;
+            cmd.Parameters.Add("@claim_time", OleDbType.Date).Value = DateTime.Now;
+            cmd.Parameters.Add("@trade_id", OleDbType.BigInt).Value = getMoney.trade_id;
+            cmd.Parameters.Add("@id", OleDbType.BigInt).Value = getMoney.id;
             conn.Open();
             int r = cmd.ExecuteNonQuery();
             conn.Close();

@@ -83,17 +83,21 @@ namespace NormeVo.OleDbDAL.user
             // 1234 gets uid "1234alipay".
             if (user_id == 0)
             {
-                updateString = "DECLARE @new_user_id bigint;";
-                updateString += " INSERT INTO fx_user (alipay_user_id, introducer) VALUES (@alipay_user_id, @introducer);";
-                updateString += " SET @new_user_id=(SELECT @@IDENTITY);";
-                updateString += " UPDATE fx_user SET uid=CAST(@new_user_id AS nvarchar(44))+'alipay' WHERE id=@new_user_id;";
-                updateString += " SELECT @new_user_id";
+                // Jet runs one statement per command: insert, read the new id back, then set the uid.
+                updateString = "INSERT INTO fx_user (alipay_user_id, introducer) VALUES (@alipay_user_id, @introducer)";
                 comm = new OleDbCommand(updateString, conn);
                 comm.Parameters.Add("@alipay_user_id", OleDbType.BigInt).Value = alipay_user_id;
                 comm.Parameters.Add("@introducer", OleDbType.BigInt).Value = introducer;
                 conn.Open();
+                comm.ExecuteNonQuery();
+                comm = new OleDbCommand("SELECT id FROM fx_user WHERE alipay_user_id=@alipay_user_id", conn);
+                comm.Parameters.Add("@alipay_user_id", OleDbType.BigInt).Value = alipay_user_id;
                 // If the scalar text does not parse, TryParse sets user_id to 0.
                 long.TryParse(comm.ExecuteScalar().ToString(), out user_id);
+                comm = new OleDbCommand("UPDATE fx_user SET uid=@uid WHERE id=@id", conn);
+                comm.Parameters.Add("@uid", OleDbType.VarChar, 44).Value = user_id + "alipay";
+                comm.Parameters.Add("@id", OleDbType.BigInt).Value = user_id;
+                comm.ExecuteNonQuery();
                 conn.Close();
             }
             return user_id;
