@@ -58,7 +58,8 @@ namespace NormeVo.Web
             }
 
 
-            if (!string.IsNullOrEmpty(id))
+            //id 为商品编号加 7 位返现数字
+            if (!string.IsNullOrEmpty(id) && System.Text.RegularExpressions.Regex.IsMatch(id, @"^\d{8,}$"))
             {
                 numIid = id.Substring(0, id.Length - 7);
                 outerCode = id.Substring(id.Length - 7, 7);

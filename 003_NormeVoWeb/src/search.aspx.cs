@@ -136,7 +136,7 @@ namespace NormeVo.Web
                 //分页导航
                 string pageNav = "";
 
-                int totalPage = totalRecord / pageSize + 1;
+                int totalPage = Math.Max(1, (totalRecord + pageSize - 1) / pageSize);
 
                 int startPage = pageNo - 5;
                 int endPage = pageNo + 5;
@@ -419,7 +419,7 @@ namespace NormeVo.Web
                 //分页导航
                 string pageNav = "";
 
-                int totalPage = totalRecord / pageSize + 1;
+                int totalPage = Math.Max(1, (totalRecord + pageSize - 1) / pageSize);
 
                 int startPage = pageNo - 5;
                 int endPage = pageNo + 5;

@@ -26,7 +26,7 @@ namespace NormeVo.Web.admin
 
             if (cookies.id == 0)
             {
-                Response.Redirect("../login.aspx?ReturnUrl=" + Request.RawUrl);
+                Response.Redirect("../admin_login.aspx?ReturnUrl=" + Server.UrlEncode(Request.RawUrl));
             }
 
 

@@ -38,7 +38,7 @@ namespace NormeVo.Web.admin
             int currPage = 1;
             if (tmpPage != null)
             {
-                currPage = int.Parse(tmpPage);
+                int.TryParse(tmpPage, out currPage);
             }
 
             //每页记录数

@@ -34,8 +34,10 @@ namespace NormeVo.Web.admin
                 ConfigModel config = ConfigDAL.Load();
                 DateTime start = System.DateTime.Today.AddDays(-1);
                 DateTime end = System.DateTime.Today;
-                DateTime.TryParse(txt_start.Text, out start);
-                DateTime.TryParse(txt_end.Text, out end);
+                //日期无法识别时保留默认的昨天、今天
+                DateTime parsed;
+                if (DateTime.TryParse(txt_start.Text, out parsed)) start = parsed;
+                if (DateTime.TryParse(txt_end.Text, out parsed)) end = parsed;
 
                 TimeSpan ts1 = System.DateTime.Today - start;//开始时间
                 TimeSpan ts2 = end - System.DateTime.Today;//结束时间
@@ -86,8 +88,8 @@ namespace NormeVo.Web.admin
                             int check = 0;
                             if (ReportDAL.CheckExist(model.trade_id) == 0)
                             {
-                                inserttotal++;
                                 check = NormeVo.OleDbDAL.ReportDAL.insert(model);
+                                if (check > 0) inserttotal++;
                             }
 
                         }

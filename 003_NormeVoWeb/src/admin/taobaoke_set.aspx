@@ -12,7 +12,8 @@
     <asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" ControlToValidate="txt_taobaoke_nick_name" ErrorMessage="请输入淘宝客昵称" /><br />
     禁止关键字 <asp:TextBox ID="txt_bad_words" runat="server" TextMode="MultiLine" /><br />
     返现比例 <asp:TextBox ID="txt_pay_pcnt" runat="server" />
-    <asp:RequiredFieldValidator ID="RequiredFieldValidator6" runat="server" ControlToValidate="txt_pay_pcnt" ErrorMessage="请输入返现比例" /><br />
+    <asp:RequiredFieldValidator ID="RequiredFieldValidator6" runat="server" ControlToValidate="txt_pay_pcnt" ErrorMessage="请输入返现比例" />
+    <asp:CompareValidator ID="CompareValidator1" runat="server" ControlToValidate="txt_pay_pcnt" Operator="DataTypeCheck" Type="Double" ErrorMessage="返现比例应为数字" /><br />
     <asp:Button ID="Button1" runat="server" Text="保存" OnClick="Button1_Click" />
     <asp:Label ID="msg" runat="server" />
 </asp:Content>

@@ -107,8 +107,8 @@ namespace NormeVo.Web.normevobao
             #region 分页
             int totalRecords = int.Parse(TotalResults);
             string pageView = "";
-            // For example, 45 records at 20 per page gives 45/20+1 = 3 pages.
-            int totalPages = totalRecords / pageSize + 1;
+            // For example, 45 records at 20 per page gives 3 pages, 40 gives 2; none still shows one page.
+            int totalPages = Math.Max(1, (totalRecords + pageSize - 1) / pageSize);
 
             // The numbered links cover up to five pages on either side of the current page. For
             // example, page 8 of 100 shows pages 3 to 13.

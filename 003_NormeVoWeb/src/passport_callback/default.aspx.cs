@@ -79,7 +79,7 @@ namespace NormeVo.Web.passport_callback
             UserModel.uid = tb_uid.Text.Trim();
             UserModel.bind_sina = wwid.Trim();
 
-            string m_uid = tb_uid.Text;
+            string m_uid = tb_uid.Text.Trim();
             string m_pwd = NormeVo.Globals.V6.md5(tb_pwd.Text);
 
             if (UserDAL.Check_sina(m_uid, m_pwd) > 0)
@@ -139,11 +139,10 @@ namespace NormeVo.Web.passport_callback
                 Response.Cookies["NormeVoUserToken"].Value = HttpUtility.UrlEncode(UserModel.uid);
                 Response.Cookies["NormeVoUserToken"].Values.Add("UserToken", HttpUtility.UrlEncode(tokenValue));
                 Response.Cookies["NormeVoUserToken"].Expires = System.DateTime.Now.AddMonths(1);
+
+                this.uid.Text = HttpUtility.HtmlEncode(uid);
+                pwd.Text = chars;
             }
-
-
-            this.uid.Text = HttpUtility.HtmlEncode(uid);
-            pwd.Text = chars;
         }
 
         protected void Button2_Click(object sender, EventArgs e)

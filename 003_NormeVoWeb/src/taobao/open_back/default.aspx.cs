@@ -68,7 +68,7 @@ namespace NormeVo.Web.taobao.open_back
             UserModel.uid = tb_uid.Text.Trim();
             UserModel.bind_taobao = wwid.Trim();
 
-            string m_uid = tb_uid.Text;
+            string m_uid = tb_uid.Text.Trim();
             string m_pwd = NormeVo.Globals.V6.md5(tb_pwd.Text);
 
             if (UserDAL.Check_taobao(m_uid, m_pwd) > 0)
@@ -125,11 +125,10 @@ namespace NormeVo.Web.taobao.open_back
                 Response.Cookies["NormeVoUserToken"].Value = HttpUtility.UrlEncode(UserModel.uid);
                 Response.Cookies["NormeVoUserToken"].Values.Add("UserToken", HttpUtility.UrlEncode(tokenValue));
                 Response.Cookies["NormeVoUserToken"].Expires = System.DateTime.Now.AddMonths(1);
+
+                this.uid.Text = HttpUtility.HtmlEncode(uid);
+                pwd.Text = chars;
             }
-
-
-            this.uid.Text = HttpUtility.HtmlEncode(uid);
-            pwd.Text = chars;
         }
 
     }
