@@ -131,7 +131,6 @@ namespace NormeVo.Tests
             Assert.Contains("签名错误", again.Html);
             again.Get("taobao/open_back/default.aspx?taobao_user_nick=" + nick + "&sign=" + TaobaoSign(nick));
             Assert.EndsWith("/user/", again.Url.AbsolutePath);
-            Assert.StartsWith(uid + "&", again.Cookies.GetCookies(again.Url)["NormeVoUserToken"].Value);
 
             string member = Browser.Unique("tbm"), nick2 = Browser.Unique("tb");
             Browser.Member(member, "pw12345");

@@ -62,6 +62,9 @@ namespace NormeVo.Tests
             // only Taobao addresses are followed; an item the gateway doesn't know still opens
             member.Get("gotoitem.aspx?id=200018880000325&ClickUrl=" + Q("http://127.0.0.1:5656/item.aspx?id=20001888"));
             Assert.EndsWith("/gotoitem.aspx", member.Url.AbsolutePath);
+            b.Get("gotoitem.aspx?id=200018880000325&ClickUrl=" + Q("http://127.0.0.1:5656/item.aspx?id=20001888"));
+            b.Submit(new() { ["mobile"] = "13912345679" });
+            Assert.EndsWith("/gotoitem.aspx", b.Url.AbsolutePath);
             b.Get("gotoitem.aspx?id=999999990000325&ClickUrl=" + Q(click));
             Assert.Equal(HttpStatusCode.OK, b.Response.StatusCode);
         }

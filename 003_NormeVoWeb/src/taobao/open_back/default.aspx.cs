@@ -39,7 +39,7 @@ namespace NormeVo.Web.taobao.open_back
                 UserModel UserModel2 = UserDAL.GetUserInfo(UserModel);
 
                 string tokenValue = des3.Encrypt3DES(UserModel2.id.ToString() + "|" + UserModel2.uid + "|" + UserModel2.pwd + "|" + Request.UserHostAddress + "|" + UserModel2.is_admin);
-                Response.Cookies["NormeVoUserToken"].Value = HttpUtility.UrlEncode(UserModel2.uid);
+                Response.Cookies["NormeVoUserToken"].Value = HttpUtility.UrlEncode(UserModel.uid);
                 Response.Cookies["NormeVoUserToken"].Values.Add("UserToken", HttpUtility.UrlEncode(tokenValue));
                 Response.Cookies["NormeVoUserToken"].Expires = System.DateTime.Now.AddMonths(1);
                 Response.Redirect("../../user");
