@@ -70,18 +70,18 @@ namespace NormeVo.Web
 
                 TaobaokeItemDetail di = TKDetail(config, numIid, TKUserId);
                 if (di != null)
-                html = html.Replace("{item:Title}", HttpUtility.HtmlEncode(di.Item.Title))
-                    .Replace("{item:PicUrl}", HttpUtility.HtmlEncode(di.Item.PicUrl))
-                    .Replace("{item:Nick}", HttpUtility.HtmlEncode(di.Item.Nick))
-                    .Replace("{item:Price}", HttpUtility.HtmlEncode(di.Item.Price))
-                    .Replace("{item:Num}", di.Item.Num.ToString())
-                    .Replace("{item:ListTime}", HttpUtility.HtmlEncode(di.Item.ListTime))
-                    .Replace("{item:DelistTime}", HttpUtility.HtmlEncode(di.Item.DelistTime))
-                    .Replace("{item:Location.State}", HttpUtility.HtmlEncode(di.Item.Location.State))
-                    .Replace("{item:Location.City}", HttpUtility.HtmlEncode(di.Item.Location.City))
-                    .Replace("{item:SellerCreditScore}", di.SellerCreditScore.ToString())
-                    .Replace("{new_Commission}", new_Commission)
-                    .Replace("{config:normevo_unit}", config.normevo_unit);
+                    html = html.Replace("{item:Title}", HttpUtility.HtmlEncode(di.Item.Title))
+                        .Replace("{item:PicUrl}", HttpUtility.HtmlEncode(di.Item.PicUrl))
+                        .Replace("{item:Nick}", HttpUtility.HtmlEncode(di.Item.Nick))
+                        .Replace("{item:Price}", HttpUtility.HtmlEncode(di.Item.Price))
+                        .Replace("{item:Num}", di.Item.Num.ToString())
+                        .Replace("{item:ListTime}", HttpUtility.HtmlEncode(di.Item.ListTime))
+                        .Replace("{item:DelistTime}", HttpUtility.HtmlEncode(di.Item.DelistTime))
+                        .Replace("{item:Location.State}", HttpUtility.HtmlEncode(di.Item.Location.State))
+                        .Replace("{item:Location.City}", HttpUtility.HtmlEncode(di.Item.Location.City))
+                        .Replace("{item:SellerCreditScore}", di.SellerCreditScore.ToString())
+                        .Replace("{new_Commission}", new_Commission)
+                        .Replace("{config:normevo_unit}", config.normevo_unit);
                 
 
             }
