@@ -7,7 +7,7 @@
 set -e
 ROOT=$(cd "$(dirname "$0")" && pwd)
 RUN=$ROOT/run
-SITE=$ROOT/003_NormeVoWeb/src
+SITE=$ROOT/NormeVo.Web
 PARTNERS=$ROOT/stubs/partners
 
 start() {
@@ -56,8 +56,8 @@ server {
         root $2;
         index default.aspx;
         $4
-        location ~ /(App_Data|bin)/ { deny all; }
-        location ~ \.(config|cs|sql|db)$ { deny all; }
+        location ~ /(App_Data|bin|obj)/ { deny all; }
+        location ~ \.(config|cs|csproj|sql|db)$ { deny all; }
         location ~ \.(aspx|ashx|asmx|axd)$ {
             include /etc/nginx/fastcgi_params;
             fastcgi_param PATH_INFO "";

@@ -147,7 +147,7 @@ namespace NormeVo.Tests
     {
         public static string SiteFile(string path)
         {
-            return System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../003_NormeVoWeb/src", path);
+            return System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../NormeVo.Web", path);
         }
 
         public static string Scalar(string sql)
