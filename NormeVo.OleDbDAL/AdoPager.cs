@@ -38,13 +38,13 @@ namespace NormeVo.OleDbDAL
             if (string.IsNullOrEmpty(dbPath))
             {
                 //从Web.config中得到 数据库地址。
-                HttpContext c_THC = HttpContext.Current;
+                HttpContext context = HttpContext.Current;
                 string dbpath = ConfigurationManager.AppSettings["dbpath"];
                 if (string.IsNullOrEmpty(dbpath))
                     dbpath = "~/App_Data/# data.mdb";
-                string applicationDir = c_THC.Request.Path;
+                string applicationDir = context.Request.Path;
                 //构造 数据库 访问关键字
-                m_ConnString = string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data source={0}", c_THC.Server.MapPath(dbpath));
+                m_ConnString = string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data source={0}", context.Server.MapPath(dbpath));
             }
             else
                 m_ConnString = string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data source={0}", dbPath);

@@ -27,9 +27,7 @@ namespace NormeVo.OleDbDAL
             OleDbCommand cmd = new OleDbCommand(sql, conn);
             cmd.Parameters.Add("@num_iid", OleDbType.BigInt).Value = num_iid;
             cmd.Parameters.Add("@mobile", OleDbType.VarChar, 20).Value = mobile;
-            // The parameter name differs from the SQL marker, but OleDb binds by position, so this
-            // third value fills @buy_time.
-            cmd.Parameters.Add("@login_time", OleDbType.Date).Value = buy_time;
+            cmd.Parameters.Add("@buy_time", OleDbType.Date).Value = buy_time;
             conn.Open();
             int count = cmd.ExecuteNonQuery();
             conn.Close();

@@ -11,15 +11,15 @@ namespace NormeVo.OleDbDAL
         public static ConfigModel Load()
         {
             //构造辅助函数
-            HttpContext c_THC = HttpContext.Current;
-            string applicationDir = c_THC.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string applicationDir = context.Request.Path;
             //设置管理静态类
             ConfigModel config = new ConfigModel();
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
             string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            connString = string.Format(connString, context.Server.MapPath(dbpath));
             using (OleDbConnection conn = new OleDbConnection(connString))
             {
                 string selectString = "SELECT * FROM fx_config";
@@ -43,13 +43,13 @@ namespace NormeVo.OleDbDAL
         public static int InsertConfig(ConfigModel config)
         {
             //构造辅助函数
-            HttpContext c_THC = HttpContext.Current;
-            string applicationDir = c_THC.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string applicationDir = context.Request.Path;
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
             string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            connString = string.Format(connString, context.Server.MapPath(dbpath));
             string insertString = "INSERT INTO fx_config (site_name, home_title, [domain], url, des3_key) VALUES (@site_name, @home_title, @domain, @url, @des3_key)";
             using (OleDbConnection conn = new OleDbConnection(connString))
             {
@@ -58,7 +58,7 @@ namespace NormeVo.OleDbDAL
                 cmd.Parameters.Add("@home_title", OleDbType.VarChar, 255).Value = config.home_title;
                 cmd.Parameters.Add("@domain", OleDbType.VarChar, 63).Value = config.domain;
                 cmd.Parameters.Add("@url", OleDbType.VarChar, 255).Value = config.url;
-                cmd.Parameters.Add("@copyright", OleDbType.Char, 24).Value = config.des3_key;
+                cmd.Parameters.Add("@des3_key", OleDbType.Char, 24).Value = config.des3_key;
                 conn.Open();
                 int r = cmd.ExecuteNonQuery();
                 conn.Close();
@@ -68,13 +68,13 @@ namespace NormeVo.OleDbDAL
 
         public static int UpdateConfig(ConfigModel config)
         {
-            HttpContext c_THC = HttpContext.Current;
-            string applicationDir = c_THC.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string applicationDir = context.Request.Path;
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
             string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            connString = string.Format(connString, context.Server.MapPath(dbpath));
             string updateString = "UPDATE fx_config SET site_name=@site_name, home_title=@home_title, [domain]=@domain, url=@url, des3_key=@des3_key, install_time=@install_time";
             using (OleDbConnection conn = new OleDbConnection(connString))
             {
@@ -92,15 +92,15 @@ namespace NormeVo.OleDbDAL
             }
         }
 
-        public static int CheckAminUid(string uid)
+        public static int CheckAdminUid(string uid)
         {
-            HttpContext c_THC = HttpContext.Current;
-            string applicationDir = c_THC.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string applicationDir = context.Request.Path;
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
             string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            connString = string.Format(connString, context.Server.MapPath(dbpath));
             string selectString = "SELECT COUNT(1) FROM fx_user WHERE uid=@uid";
             using (OleDbConnection conn = new OleDbConnection(connString))
             {
@@ -115,13 +115,13 @@ namespace NormeVo.OleDbDAL
 
         public static int InsertAdmin(string uid, string pwd)
         {
-            HttpContext c_THC = HttpContext.Current;
-            string applicationDir = c_THC.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string applicationDir = context.Request.Path;
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
             string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            connString = string.Format(connString, context.Server.MapPath(dbpath));
             string insertString = "INSERT INTO fx_user (uid, pwd, is_admin) VALUES (@uid, @pwd, 1)";
             using (OleDbConnection conn = new OleDbConnection(connString))
             {
@@ -137,13 +137,13 @@ namespace NormeVo.OleDbDAL
 
         public static int UpdateAdmin(string uid, string pwd)
         {
-            HttpContext c_THC = HttpContext.Current;
-            string applicationDir = c_THC.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string applicationDir = context.Request.Path;
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
             string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            connString = string.Format(connString, context.Server.MapPath(dbpath));
             string updateString = "UPDATE fx_user SET pwd=@pwd, is_admin=1 WHERE uid=@uid";
             using (OleDbConnection conn = new OleDbConnection(connString))
             {

@@ -468,8 +468,7 @@ namespace NormeVo.OleDbDAL
             OleDbConnection conn = new OleDbConnection(connectionString);
             string sql = "UPDATE fx_user SET pwd=@pwd WHERE id=@id";
             OleDbCommand cmd = new OleDbCommand(sql, conn);
-            // The parameter name is irrelevant here; being first, it fills @pwd.
-            cmd.Parameters.Add("@alipay", OleDbType.Char, 32).Value = pwd;
+            cmd.Parameters.Add("@pwd", OleDbType.Char, 32).Value = pwd;
             cmd.Parameters.Add("@id", OleDbType.Integer).Value = id;
             conn.Open();
             int count = cmd.ExecuteNonQuery();

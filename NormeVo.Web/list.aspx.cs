@@ -23,19 +23,19 @@ namespace NormeVo.Web
             string page_list = "";
             string loop_content = V6.GetTemplateLoop(page);
 
-            List<ReportModel> reportist = ReportDAL.GetList();
+            List<ReportModel> reportList = ReportDAL.GetList();
 
-            foreach (ReportModel user in reportist)
+            foreach (ReportModel report in reportList)
             {
                 string loop_item_content = loop_content
-                    .Replace("{item:item_title}", Server.HtmlEncode(user.item_title))
-                    .Replace("{item:id}", user.id.ToString())
-                    .Replace("{item:num_iid}", user.num_iid.ToString())
-                    .Replace("{item:pay_price}", user.pay_price.ToString())
-                    .Replace("{item:pay_time}", user.pay_time.ToString())
-                    .Replace("{item:status_text}", NormeVo.Globals.StringFormat.ReportStatus(user.status))
-                    .Replace("{item:fact_commission}", user.fact_commission.ToString())
-                    .Replace("{item:item_num}", user.item_num.ToString())
+                    .Replace("{item:item_title}", Server.HtmlEncode(report.item_title))
+                    .Replace("{item:id}", report.id.ToString())
+                    .Replace("{item:num_iid}", report.num_iid.ToString())
+                    .Replace("{item:pay_price}", report.pay_price.ToString())
+                    .Replace("{item:pay_time}", report.pay_time.ToString())
+                    .Replace("{item:status_text}", NormeVo.Globals.StringFormat.ReportStatus(report.status))
+                    .Replace("{item:fact_commission}", report.fact_commission.ToString())
+                    .Replace("{item:item_num}", report.item_num.ToString())
                                                             ;
 
                 page_list += loop_item_content;

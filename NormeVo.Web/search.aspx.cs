@@ -100,10 +100,10 @@ namespace NormeVo.Web
                         string new_Reward = (decimal.Parse(item.CommissionRate) / 100 * config.pay_pcnt).ToString("0.00");
                         string new_Commission = (decimal.Parse(item.Price) * decimal.Parse(new_Reward) / 100).ToString("0.00");
 
-                        string Commission_xY = (decimal.Parse(new_Commission) * 100).ToString("0");
-                        Commission_xY = "0000000" + Commission_xY;
-                        Commission_xY = Commission_xY.Substring(Commission_xY.Length - 7, 7);
-                        Commission_xY = item.NumIid + Commission_xY;
+                        string gotoitem_id = (decimal.Parse(new_Commission) * 100).ToString("0");
+                        gotoitem_id = "0000000" + gotoitem_id;
+                        gotoitem_id = gotoitem_id.Substring(gotoitem_id.Length - 7, 7);
+                        gotoitem_id = item.NumIid + gotoitem_id;
 
                         string html = htemplateloop.Replace("{item:Title}", item.Title)
                                                    .Replace("{item:TitleKey}", item.Title.Replace("<span class=H>", "").Replace("</span>", ""))
@@ -114,7 +114,7 @@ namespace NormeVo.Web
                                                    .Replace("{item:Price}", item.Price)
                                                    .Replace("{item:SellerCreditScore}", item.SellerCreditScore.ToString())
                                                    .Replace("{item:new_Commission}", new_Commission)
-                                                   .Replace("{item:gotoitem}", Commission_xY)
+                                                   .Replace("{item:gotoitem}", gotoitem_id)
                                                    .Replace("{item:ClickUrl}", Server.UrlEncode(item.ClickUrl))
                                                    .Replace("{config:normevo_unit}", config.normevo_unit);
 
@@ -364,10 +364,10 @@ namespace NormeVo.Web
                         string new_Reward = "0";
                         string new_Commission = (decimal.Parse(taobaokeItem.Item.Price) * decimal.Parse(new_Reward) / 100).ToString("0.00");
 
-                        string Commission_xY = (decimal.Parse(new_Commission) * 100).ToString("0");
-                        Commission_xY = "0000000" + Commission_xY;
-                        Commission_xY = Commission_xY.Substring(Commission_xY.Length - 7, 7);
-                        Commission_xY = taobaokeItem.Item.NumIid + Commission_xY;
+                        string gotoitem_id = (decimal.Parse(new_Commission) * 100).ToString("0");
+                        gotoitem_id = "0000000" + gotoitem_id;
+                        gotoitem_id = gotoitem_id.Substring(gotoitem_id.Length - 7, 7);
+                        gotoitem_id = taobaokeItem.Item.NumIid + gotoitem_id;
 
                         string html = htemplateloop.Replace("{item:Title}", taobaokeItem.Item.Title)
                                                    .Replace("{item:TitleKey}", taobaokeItem.Item.Title.Replace("<span class=H>", "").Replace("</span>", ""))
@@ -377,7 +377,7 @@ namespace NormeVo.Web
                                                    .Replace("{item:Price}", taobaokeItem.Item.Price)
                                                    .Replace("{item:SellerCreditScore}", taobaokeItem.SellerCreditScore.ToString())
                                                    .Replace("{item:new_Commission}", new_Commission)
-                                                   .Replace("{item:gotoitem}", Commission_xY)
+                                                   .Replace("{item:gotoitem}", gotoitem_id)
                                                    .Replace("{item:ClickUrl}", Server.UrlEncode(taobaokeItem.ClickUrl))
                                                    .Replace("{config:normevo_unit}", config.normevo_unit);
 

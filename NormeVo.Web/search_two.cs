@@ -21,10 +21,10 @@ namespace NormeVo.Web
             // Each part is URL-encoded separately so spaces or "+" inside either part stay
             // literal; the unencoded "+" between them decodes to a space, joining both into one
             // query.
-            string textchuan2 = string.Format("search.aspx?q={0}+{1}", Server.UrlEncode(Request.QueryString["q"]), Server.UrlEncode(TextBox1.Text));
+            string url = string.Format("search.aspx?q={0}+{1}", Server.UrlEncode(Request.QueryString["q"]), Server.UrlEncode(TextBox1.Text));
             // Redirect ends the current response by throwing ThreadAbortException, so no code
             // placed after this line will run.
-            Response.Redirect(textchuan2);
+            Response.Redirect(url);
         }
 
     }

@@ -12,19 +12,19 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
         public static int Insert(int user_id, decimal money)
         {
             //构造辅助函数
-            HttpContext c_THC = HttpContext.Current;
-            string applicationDir = c_THC.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string applicationDir = context.Request.Path;
             //设置管理静态类
             ConfigModel config = new ConfigModel();
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
             string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            connString = string.Format(connString, context.Server.MapPath(dbpath));
             //新增
             OleDbConnection conn = new OleDbConnection(connString);
-            string insertString = "INSERT INTO fx_getmoney ([user_id], [money], get_time) VALUES (@user_id, @money, @get_time)";
-            OleDbCommand cmd = new OleDbCommand(insertString, conn);
+            string sql = "INSERT INTO fx_getmoney ([user_id], [money], get_time) VALUES (@user_id, @money, @get_time)";
+            OleDbCommand cmd = new OleDbCommand(sql, conn);
             cmd.Parameters.Add("@user_id", OleDbType.Integer).Value = user_id;
             cmd.Parameters.Add("@money", OleDbType.Decimal).Value = money;
             cmd.Parameters.Add("@get_time", OleDbType.Date).Value = DateTime.Now;
@@ -37,8 +37,8 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
                 cmd.Transaction = tran;
                 r = cmd.ExecuteNonQuery();
                 //已领取
-                insertString = "UPDATE fx_report SET status=2 WHERE status=1 AND outer_code=@user_id";
-                cmd = new OleDbCommand(insertString, conn);
+                sql = "UPDATE fx_report SET status=2 WHERE status=1 AND outer_code=@user_id";
+                cmd = new OleDbCommand(sql, conn);
                 cmd.Transaction = tran;
                 cmd.Parameters.Add("@user_id", OleDbType.Integer).Value = user_id;
                 //没有可领取的订单（如同时的另一次提现已领取）时不记提现
@@ -56,28 +56,28 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
             return r;
         }
 
-        public static int update(ClaimModel getMoney)
+        public static int update(ClaimModel claim)
         {
             //构造辅助函数
-            HttpContext c_THC = HttpContext.Current;
-            string applicationDir = c_THC.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string applicationDir = context.Request.Path;
             //设置管理静态类
             ConfigModel config = new ConfigModel();
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
             string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            connString = string.Format(connString, context.Server.MapPath(dbpath));
             //执行
             OleDbConnection conn = new OleDbConnection(connString);
             string updateString = "UPDATE fx_report SET alipay=@alipay, alipay_name=@alipay_name, ip=@ip, status=1, claim_time=@claim_time WHERE status=0 AND trade_id=@trade_id AND id=@id";
             OleDbCommand cmd = new OleDbCommand(updateString, conn);
-            cmd.Parameters.Add("@alipay", OleDbType.VarChar, 50).Value = getMoney.alipay;
-            cmd.Parameters.Add("@alipay_name", OleDbType.VarChar, 128).Value = getMoney.alipay_name;
-            cmd.Parameters.Add("@ip", OleDbType.VarChar, 32).Value = getMoney.ip;
+            cmd.Parameters.Add("@alipay", OleDbType.VarChar, 50).Value = claim.alipay;
+            cmd.Parameters.Add("@alipay_name", OleDbType.VarChar, 128).Value = claim.alipay_name;
+            cmd.Parameters.Add("@ip", OleDbType.VarChar, 32).Value = claim.ip;
             cmd.Parameters.Add("@claim_time", OleDbType.Date).Value = DateTime.Now;
-            cmd.Parameters.Add("@trade_id", OleDbType.BigInt).Value = getMoney.trade_id;
-            cmd.Parameters.Add("@id", OleDbType.BigInt).Value = getMoney.id;
+            cmd.Parameters.Add("@trade_id", OleDbType.BigInt).Value = claim.trade_id;
+            cmd.Parameters.Add("@id", OleDbType.BigInt).Value = claim.id;
             conn.Open();
             int r = cmd.ExecuteNonQuery();
             conn.Close();
@@ -88,15 +88,15 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
         public static List<GetMoneyModel> GetList(int user_id)
         {
             //构造辅助函数
-            HttpContext c_THC = HttpContext.Current;
-            string applicationDir = c_THC.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string applicationDir = context.Request.Path;
             //设置管理静态类
             ConfigModel config = new ConfigModel();
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
             string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            connString = string.Format(connString, context.Server.MapPath(dbpath));
             //获取列表
             OleDbConnection conn = new OleDbConnection(connString);
             string selectSql = "SELECT TOP 200 * FROM fx_getmoney WHERE user_id=@user_id ORDER BY id DESC";
@@ -107,11 +107,11 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
             OleDbDataReader reader = cmd.ExecuteReader();
             while (reader.Read())
             {
-                GetMoneyModel report = new GetMoneyModel();
-                report.money = decimal.Parse(reader["money"].ToString());
-                report.get_time = DateTime.Parse(reader["get_time"].ToString());
-                report.status = int.Parse(reader["status"].ToString());
-                list.Add(report);
+                GetMoneyModel item = new GetMoneyModel();
+                item.money = decimal.Parse(reader["money"].ToString());
+                item.get_time = DateTime.Parse(reader["get_time"].ToString());
+                item.status = int.Parse(reader["status"].ToString());
+                list.Add(item);
             }
             reader.Close();
             conn.Close();
@@ -123,15 +123,15 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
         public static decimal MoneyLeft(int user_id)
         {
             //构造辅助函数
-            HttpContext c_THC = HttpContext.Current;
-            string applicationDir = c_THC.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string applicationDir = context.Request.Path;
             //设置管理静态类
             ConfigModel config = new ConfigModel();
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
             string connString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connString = string.Format(connString, c_THC.Server.MapPath(dbpath));
+            connString = string.Format(connString, context.Server.MapPath(dbpath));
             string selectString = "SELECT SUM(fact_commission) FROM fx_report WHERE status=1 AND outer_code=@user_id";
             OleDbConnection conn = new OleDbConnection(connString);
             OleDbCommand cmd = new OleDbCommand(selectString, conn);

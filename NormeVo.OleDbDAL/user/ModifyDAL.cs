@@ -22,15 +22,15 @@ namespace NormeVo.OleDbDAL.user
         /// <returns>count of existing users, or rows inserted</returns>
         public static int CheckUser(string uid,long introducer)
         {
-            HttpContext request = HttpContext.Current;
-            string request_path = request.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string request_path = context.Request.Path;
             ConfigModel config = new ConfigModel();
-            string connectionString = ConfigurationManager.AppSettings["dbpath"];
+            string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connStr = String.Format(connStr, request.Server.MapPath(connectionString));
+            connStr = String.Format(connStr, context.Server.MapPath(dbpath));
             OleDbConnection conn = new OleDbConnection(connStr);
-            string updateString = "SELECT COUNT(1) FROM fx_user WHERE uid=@uid";
-            OleDbCommand comm = new OleDbCommand(updateString, conn);
+            string sql = "SELECT COUNT(1) FROM fx_user WHERE uid=@uid";
+            OleDbCommand comm = new OleDbCommand(sql, conn);
             comm.Parameters.Add("@uid", OleDbType.VarChar, 50).Value = uid;
             conn.Open();
             // Parsing the scalar's text turns the provider's numeric type into an int.
@@ -40,8 +40,8 @@ namespace NormeVo.OleDbDAL.user
             // overwritten.
             if (result == 0)
             {
-                updateString = "INSERT INTO fx_user (uid, introducer) VALUES (@uid, @introducer)";
-                comm = new OleDbCommand(updateString, conn);
+                sql = "INSERT INTO fx_user (uid, introducer) VALUES (@uid, @introducer)";
+                comm = new OleDbCommand(sql, conn);
                 comm.Parameters.Add("@uid", OleDbType.VarChar, 50).Value = uid;
                 // OLE DB binds parameters by position, not by name, so the Add order must follow
                 // the placeholder order in the SQL.
@@ -59,15 +59,15 @@ namespace NormeVo.OleDbDAL.user
         /// </summary>
         public static long CheckAlipayUser(string alipay_user_id, long introducer)
         {
-            HttpContext request = HttpContext.Current;
-            string request_path = request.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string request_path = context.Request.Path;
             ConfigModel config = new ConfigModel();
-            string connectionString = ConfigurationManager.AppSettings["dbpath"];
+            string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connStr = String.Format(connStr, request.Server.MapPath(connectionString));
+            connStr = String.Format(connStr, context.Server.MapPath(dbpath));
             OleDbConnection conn = new OleDbConnection(connStr);
-            string updateString = "SELECT id FROM fx_user WHERE alipay_user_id=@alipay_user_id";
-            OleDbCommand comm = new OleDbCommand(updateString, conn);
+            string sql = "SELECT id FROM fx_user WHERE alipay_user_id=@alipay_user_id";
+            OleDbCommand comm = new OleDbCommand(sql, conn);
             comm.Parameters.Add("@alipay_user_id", OleDbType.BigInt).Value = alipay_user_id;
             conn.Open();
             // 0 is the "not found" marker, so a stored id of 0 would be treated as missing.
@@ -84,8 +84,8 @@ namespace NormeVo.OleDbDAL.user
             if (user_id == 0)
             {
                 // Jet runs one statement per command: insert, read the new id back, then set the uid.
-                updateString = "INSERT INTO fx_user (alipay_user_id, introducer) VALUES (@alipay_user_id, @introducer)";
-                comm = new OleDbCommand(updateString, conn);
+                sql = "INSERT INTO fx_user (alipay_user_id, introducer) VALUES (@alipay_user_id, @introducer)";
+                comm = new OleDbCommand(sql, conn);
                 comm.Parameters.Add("@alipay_user_id", OleDbType.BigInt).Value = alipay_user_id;
                 comm.Parameters.Add("@introducer", OleDbType.BigInt).Value = introducer;
                 conn.Open();
@@ -110,15 +110,15 @@ namespace NormeVo.OleDbDAL.user
         /// <returns>0 or 1</returns>
         public static int update(UserModel user)
         {
-            HttpContext request = HttpContext.Current;
-            string request_path = request.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string request_path = context.Request.Path;
             ConfigModel config = new ConfigModel();
-            string connectionString = ConfigurationManager.AppSettings["dbpath"];
+            string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connStr = String.Format(connStr, request.Server.MapPath(connectionString));
+            connStr = String.Format(connStr, context.Server.MapPath(dbpath));
             OleDbConnection conn = new OleDbConnection(connStr);
-            string updateString = "UPDATE fx_user SET alipay=@alipay, alipay_name=@alipay_name WHERE uid=@uid";
-            OleDbCommand comm = new OleDbCommand(updateString, conn);
+            string sql = "UPDATE fx_user SET alipay=@alipay, alipay_name=@alipay_name WHERE uid=@uid";
+            OleDbCommand comm = new OleDbCommand(sql, conn);
             // The parameters are added in the order alipay, alipay_name, uid to match the
             // positional placeholders.
             comm.Parameters.Add("@alipay", OleDbType.VarChar, 50).Value = user.alipay;
@@ -138,12 +138,12 @@ namespace NormeVo.OleDbDAL.user
         public static UserModel GetDetails(string uid)
         {
             UserModel user = new UserModel();
-            HttpContext request = HttpContext.Current;
-            string request_path = request.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string request_path = context.Request.Path;
             ConfigModel config = new ConfigModel();
-            string connectionString = ConfigurationManager.AppSettings["dbpath"];
+            string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connStr = String.Format(connStr, request.Server.MapPath(connectionString));
+            connStr = String.Format(connStr, context.Server.MapPath(dbpath));
             OleDbConnection conn = new OleDbConnection(connStr);
             string queryString = "SELECT * FROM fx_user WHERE uid=@uid";
             OleDbCommand comm = new OleDbCommand(queryString, conn);
@@ -171,12 +171,12 @@ namespace NormeVo.OleDbDAL.user
         public static long GetUserId(string uid)
         {
             long userId = 0;
-            HttpContext request = HttpContext.Current;
-            string request_path = request.Request.Path;
+            HttpContext context = HttpContext.Current;
+            string request_path = context.Request.Path;
             ConfigModel config = new ConfigModel();
-            string connectionString = ConfigurationManager.AppSettings["dbpath"];
+            string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            connStr = String.Format(connStr, request.Server.MapPath(connectionString));
+            connStr = String.Format(connStr, context.Server.MapPath(dbpath));
             OleDbConnection conn = new OleDbConnection(connStr);
             string queryString = "SELECT id FROM fx_user WHERE uid=@uid";
             OleDbCommand comm = new OleDbCommand(queryString, conn);

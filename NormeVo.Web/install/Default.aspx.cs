@@ -52,7 +52,7 @@ namespace NormeVo.Web.install
                 
                  
                  int result = InstallDAL.UpdateConfig(amodel);//修改网站基本设置
-                 if (InstallDAL.CheckAminUid(uid) == 0)
+                 if (InstallDAL.CheckAdminUid(uid) == 0)
                  {
                      InstallDAL.InsertAdmin(uid, pwd);//添加网站管理员账户
                  }

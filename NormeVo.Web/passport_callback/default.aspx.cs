@@ -38,8 +38,8 @@ namespace NormeVo.Web.passport_callback
             if (!IsPostBack)
             {
                 string sina_id = Request.QueryString["sina_id"];
-                string wwname = Request.QueryString["sina_name"];
-                wwname = Server.UrlDecode(wwname);
+                string sina_name = Request.QueryString["sina_name"];
+                sina_name = Server.UrlDecode(sina_name);
 
                 string sign = Request.QueryString["sign"];
 
@@ -69,7 +69,7 @@ namespace NormeVo.Web.passport_callback
 
         protected void btn_bind_Click(object sender, EventArgs e)
         {
-            string wwid = Request.QueryString["sina_id"];
+            string sina_id = Request.QueryString["sina_id"];
 
             ConfigModel ConfigModel = ConfigDAL.Load();
             Crypto3DES des3 = new Crypto3DES();
@@ -77,7 +77,7 @@ namespace NormeVo.Web.passport_callback
 
             UserModel UserModel = new UserModel();
             UserModel.uid = tb_uid.Text.Trim();
-            UserModel.bind_sina = wwid.Trim();
+            UserModel.bind_sina = sina_id.Trim();
 
             string m_uid = tb_uid.Text.Trim();
             string m_pwd = NormeVo.Globals.V6.md5(tb_pwd.Text);
@@ -107,9 +107,9 @@ namespace NormeVo.Web.passport_callback
         }
         protected void btn_reg_Click(object sender, EventArgs e)
         {
-            string wwid = Request.QueryString["sina_id"];
-            string wwname = Request.QueryString["sina_name"];
-            wwname = Server.UrlDecode(wwname);
+            string sina_id = Request.QueryString["sina_id"];
+            string sina_name = Request.QueryString["sina_name"];
+            sina_name = Server.UrlDecode(sina_name);
 
             ConfigModel ConfigModel = ConfigDAL.Load();
             Crypto3DES des3 = new Crypto3DES();
@@ -121,12 +121,12 @@ namespace NormeVo.Web.passport_callback
             byte[] randomBytes = new byte[4];
             using (System.Security.Cryptography.RandomNumberGenerator rng = System.Security.Cryptography.RandomNumberGenerator.Create())
                 rng.GetBytes(randomBytes);
-            string chars = (1000000 + (int)(BitConverter.ToUInt32(randomBytes, 0) % 98999999u)).ToString();
+            string password = (1000000 + (int)(BitConverter.ToUInt32(randomBytes, 0) % 98999999u)).ToString();
 
-            UserModel.bind_sina = wwid.Trim();
+            UserModel.bind_sina = sina_id.Trim();
 
-            UserModel.pwd = NormeVo.Globals.V6.md5(chars);
-            string uid = wwname.Trim() + "_" + ran.Next(1000, 9999).ToString();
+            UserModel.pwd = NormeVo.Globals.V6.md5(password);
+            string uid = sina_name.Trim() + "_" + ran.Next(1000, 9999).ToString();
 
             UserModel.uid = uid;
 
@@ -141,7 +141,7 @@ namespace NormeVo.Web.passport_callback
                 Response.Cookies["NormeVoUserToken"].Expires = System.DateTime.Now.AddMonths(1);
 
                 this.uid.Text = HttpUtility.HtmlEncode(uid);
-                pwd.Text = chars;
+                pwd.Text = password;
             }
         }
 

@@ -23,14 +23,14 @@ namespace NormeVo.Web.user
             string loop_content = V6.GetTemplateLoop(page);
                                                              
             UserModel userdata = UserCookiesInfo.Load();
-            List<GetMoneyModel> reportlist = GetMoneyDAL.GetList(userdata.id);
+            List<GetMoneyModel> getMoneyList = GetMoneyDAL.GetList(userdata.id);
 
-            foreach (GetMoneyModel user in reportlist)
+            foreach (GetMoneyModel getMoney in getMoneyList)
             {
                 string loop_item_content = loop_content
-                    .Replace("{item:get_time}", user.get_time.ToString())
-                    .Replace("{item:money}", user.money.ToString())
-                    .Replace("{item:status}", StringFormat.GetMoneyStatus(user.status))
+                    .Replace("{item:get_time}", getMoney.get_time.ToString())
+                    .Replace("{item:money}", getMoney.money.ToString())
+                    .Replace("{item:status}", StringFormat.GetMoneyStatus(getMoney.status))
                                                              ;
 
                 page_list += loop_item_content;

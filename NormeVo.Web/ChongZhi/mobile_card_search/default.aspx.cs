@@ -82,43 +82,37 @@ namespace NormeVo.Web.ChongZhi.mobile_card_search
             content = GetContent(content, "<div class=\"item3line1\">", "</div>");
             content = content.Replace("\r\n", "");
             content = content.Replace("\n", "");
-            MatchCollection objmacth = objReg.Matches(content);
-            if (objmacth.Count > 0)
+            MatchCollection objMatches = objReg.Matches(content);
+            if (objMatches.Count > 0)
             {
-                item_id_num = objmacth[0].Groups[1].Value;
+                item_id_num = objMatches[0].Groups[1].Value;
             }
 
             objReg = new Regex("class=\"c-price\">(.*?) </span>");
-            objmacth = objReg.Matches(content);
-            if (objmacth.Count > 0)
+            objMatches = objReg.Matches(content);
+            if (objMatches.Count > 0)
             {
-                price = objmacth[0].Groups[1].Value;
+                price = objMatches[0].Groups[1].Value;
             }
             
         }
 
         private string GetContent(string str, string start, string end)
         {
-            string currentOutable = "";
-
-
-
-
             if (!String.IsNullOrEmpty(str))
             {
-                int xPosition = str.IndexOf(start, 0, str.Length);
-                int yPosition = xPosition < 0 ? -1 : str.IndexOf(end, xPosition);
+                int startPosition = str.IndexOf(start, 0, str.Length);
+                int endPosition = startPosition < 0 ? -1 : str.IndexOf(end, startPosition);
 
                 //找不到开始或结束标记（如没有结果的页面）时取空串
-                str = yPosition < 0 ? "" : str.Substring(xPosition, yPosition - xPosition);
+                str = endPosition < 0 ? "" : str.Substring(startPosition, endPosition - startPosition);
 
                 //去除字符串左右两边的空格
                 str = str.Trim();
 
 
             }
-            currentOutable = str;
-            return currentOutable;
+            return str;
         }
     }
 }

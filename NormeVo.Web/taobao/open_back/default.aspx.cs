@@ -107,11 +107,11 @@ namespace NormeVo.Web.taobao.open_back
             byte[] randomBytes = new byte[4];
             using (System.Security.Cryptography.RandomNumberGenerator rng = System.Security.Cryptography.RandomNumberGenerator.Create())
                 rng.GetBytes(randomBytes);
-            string chars = (1000000 + (int)(BitConverter.ToUInt32(randomBytes, 0) % 98999999u)).ToString();
+            string password = (1000000 + (int)(BitConverter.ToUInt32(randomBytes, 0) % 98999999u)).ToString();
 
             UserModel.bind_taobao = wwid.Trim();
 
-            UserModel.pwd = NormeVo.Globals.V6.md5(chars);
+            UserModel.pwd = NormeVo.Globals.V6.md5(password);
             string uid = wwid.Trim() + "_" + ran.Next(1000, 9999).ToString();
 
             UserModel.uid = uid;
@@ -127,7 +127,7 @@ namespace NormeVo.Web.taobao.open_back
                 Response.Cookies["NormeVoUserToken"].Expires = System.DateTime.Now.AddMonths(1);
 
                 this.uid.Text = HttpUtility.HtmlEncode(uid);
-                pwd.Text = chars;
+                pwd.Text = password;
             }
         }
 
