@@ -20,12 +20,8 @@ namespace NormeVo.OleDbDAL
         public static UserModel CheckLogin(string uid, string pwd)
         {
             HttpContext context = HttpContext.Current;
-            ConfigModel model = new ConfigModel();
-            DateTime login_time = DateTime.Now;
-            string ip = context.Request.UserHostAddress;
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
-            string url = context.Request.Path;
             // MapPath turns the configured virtual path into a physical file path, so this needs a
             // live HttpContext and fails outside a web request.
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));

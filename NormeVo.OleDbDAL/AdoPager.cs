@@ -42,7 +42,6 @@ namespace NormeVo.OleDbDAL
                 string dbpath = ConfigurationManager.AppSettings["dbpath"];
                 if (string.IsNullOrEmpty(dbpath))
                     dbpath = "~/App_Data/# data.mdb";
-                string applicationDir = context.Request.Path;
                 //构造 数据库 访问关键字
                 m_ConnString = string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data source={0}", context.Server.MapPath(dbpath));
             }

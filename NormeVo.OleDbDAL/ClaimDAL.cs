@@ -17,8 +17,6 @@ namespace NormeVo.OleDbDAL
         public static int update(ClaimModel claim)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));

@@ -24,7 +24,6 @@ namespace NormeVo.OleDbDAL
         /// </returns>
         public static ConfigModel Load()
         {
-            var path = context.Request.Path;
             var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
@@ -82,7 +81,6 @@ namespace NormeVo.OleDbDAL
         public static int UpdateConfig(ConfigModel config)
         {
             var context = HttpContext.Current;
-            var path = context.Request.Path;
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -114,7 +112,6 @@ namespace NormeVo.OleDbDAL
         public static int UpdateSeo(ConfigModel config)
         {
             var context = HttpContext.Current;
-            var path = context.Request.Path;
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -147,7 +144,6 @@ namespace NormeVo.OleDbDAL
         public static int UpdateNotice(ConfigModel config)
         {
             var context = HttpContext.Current;
-            var path = context.Request.Path;
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -174,7 +170,6 @@ namespace NormeVo.OleDbDAL
         public static int UpdateTaobaoke(ConfigModel config)
         {
             var context = HttpContext.Current;
-            var path = context.Request.Path;
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));

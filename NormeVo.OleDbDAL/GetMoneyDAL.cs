@@ -19,8 +19,6 @@ namespace NormeVo.OleDbDAL
         public static List<GetMoneyModel> GetList()
         {
             var context = HttpContext.Current;
-            var path = context.Request.Path;
-            var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -58,8 +56,6 @@ namespace NormeVo.OleDbDAL
         {
             int rows = 0;
             var context = HttpContext.Current;
-            var path = context.Request.Path;
-            var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -86,8 +82,6 @@ namespace NormeVo.OleDbDAL
         {
             int rows = 0;
             var context = HttpContext.Current;
-            var path = context.Request.Path;
-            var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));

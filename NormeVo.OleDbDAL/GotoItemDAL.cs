@@ -17,7 +17,6 @@ namespace NormeVo.OleDbDAL
         public static int buy(long num_iid, string mobile)
         {
             HttpContext context = HttpContext.Current;
-            ConfigModel model = new ConfigModel();
             DateTime buy_time = DateTime.Now;
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";

@@ -12,7 +12,6 @@ namespace NormeVo.OleDbDAL
         {
             //构造辅助函数
             HttpContext context = HttpContext.Current;
-            string applicationDir = context.Request.Path;
             //设置管理静态类
             ConfigModel config = new ConfigModel();
             //读取辅助函数 从配置文件获取相应值
@@ -44,7 +43,6 @@ namespace NormeVo.OleDbDAL
         {
             //构造辅助函数
             HttpContext context = HttpContext.Current;
-            string applicationDir = context.Request.Path;
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
@@ -69,7 +67,6 @@ namespace NormeVo.OleDbDAL
         public static int UpdateConfig(ConfigModel config)
         {
             HttpContext context = HttpContext.Current;
-            string applicationDir = context.Request.Path;
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
@@ -95,7 +92,6 @@ namespace NormeVo.OleDbDAL
         public static int CheckAdminUid(string uid)
         {
             HttpContext context = HttpContext.Current;
-            string applicationDir = context.Request.Path;
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
@@ -116,7 +112,6 @@ namespace NormeVo.OleDbDAL
         public static int InsertAdmin(string uid, string pwd)
         {
             HttpContext context = HttpContext.Current;
-            string applicationDir = context.Request.Path;
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
@@ -138,7 +133,6 @@ namespace NormeVo.OleDbDAL
         public static int UpdateAdmin(string uid, string pwd)
         {
             HttpContext context = HttpContext.Current;
-            string applicationDir = context.Request.Path;
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问

@@ -20,7 +20,6 @@ namespace NormeVo.OleDbDAL
         public static UserModel Check(string uid, string pwd)
         {
             var context = HttpContext.Current;
-            var config = new ConfigModel();
             var date = DateTime.Now;
             var ip = context.Request.UserHostAddress;
             var dbPath = ConfigurationManager.AppSettings["dbpath"];

@@ -20,8 +20,6 @@ namespace NormeVo.OleDbDAL
         {
             int rows = 0;
             var context = HttpContext.Current;
-            var path = context.Request.Path;
-            var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -48,8 +46,6 @@ namespace NormeVo.OleDbDAL
         {
             int rows = 0;
             var context = HttpContext.Current;
-            var path = context.Request.Path;
-            var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -76,8 +72,6 @@ namespace NormeVo.OleDbDAL
         {
             int rows = 0;
             var context = HttpContext.Current;
-            var path = context.Request.Path;
-            var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -103,8 +97,6 @@ namespace NormeVo.OleDbDAL
         {
             int exist = 0;
             var context = HttpContext.Current;
-            var path = context.Request.Path;
-            var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -129,8 +121,6 @@ namespace NormeVo.OleDbDAL
         public static int insert(ReportModel report)
         {
             var context = HttpContext.Current;
-            var path = context.Request.Path;
-            var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -171,8 +161,6 @@ namespace NormeVo.OleDbDAL
         public static ReportModel GetDetails(int id)
         {
             var context = HttpContext.Current;
-            var path = context.Request.Path;
-            var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));
@@ -219,8 +207,6 @@ namespace NormeVo.OleDbDAL
         public static List<ReportModel> GetList()
         {
             var context = HttpContext.Current;
-            var path = context.Request.Path;
-            var config = new ConfigModel();
             var dbPath = ConfigurationManager.AppSettings["dbpath"];
             var connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = string.Format(connStr, context.Server.MapPath(dbPath));

@@ -18,8 +18,6 @@ namespace NormeVo.OleDbDAL
         public static UserModel GetDetails(int id)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -61,8 +59,6 @@ namespace NormeVo.OleDbDAL
         public static int GetUserId(string uid)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -89,8 +85,6 @@ namespace NormeVo.OleDbDAL
         public static UserModel GetUserInfo(UserModel item)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -119,8 +113,6 @@ namespace NormeVo.OleDbDAL
         public static UserModel GetUserInfo_sina(UserModel item)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -150,7 +142,6 @@ namespace NormeVo.OleDbDAL
         public static int Check_taobao(string username, string password)
         {
             HttpContext context = HttpContext.Current;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -173,7 +164,6 @@ namespace NormeVo.OleDbDAL
         public static int Check_sina(string username, string password)
         {
             HttpContext context = HttpContext.Current;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -196,7 +186,6 @@ namespace NormeVo.OleDbDAL
         public static int Check_bind(UserModel item)
         {
             HttpContext context = HttpContext.Current;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -217,7 +206,6 @@ namespace NormeVo.OleDbDAL
         /// </summary>
         public static int Check_bind_sina(UserModel item) {
             HttpContext context = HttpContext.Current;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -237,8 +225,6 @@ namespace NormeVo.OleDbDAL
         public static string Show_bind_taobao(int id)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -261,8 +247,6 @@ namespace NormeVo.OleDbDAL
         public static int Insert_taobao(UserModel item)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -287,8 +271,6 @@ namespace NormeVo.OleDbDAL
         public static int Insert_sina(UserModel item)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -311,8 +293,6 @@ namespace NormeVo.OleDbDAL
         public static int Update_taobao(UserModel item)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -334,8 +314,6 @@ namespace NormeVo.OleDbDAL
         public static int Update_sina(UserModel item)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -357,8 +335,6 @@ namespace NormeVo.OleDbDAL
         public static int Insert(UserModel item)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -382,8 +358,6 @@ namespace NormeVo.OleDbDAL
         public static int update(UserModel user)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -413,8 +387,6 @@ namespace NormeVo.OleDbDAL
         public static int Del(int id)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -436,8 +408,6 @@ namespace NormeVo.OleDbDAL
         public static int CheckPwd(int id, string pwd)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));
@@ -460,8 +430,6 @@ namespace NormeVo.OleDbDAL
         public static int UpdatePwd(int id, string pwd)
         {
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connectionString = string.Format(connectionString, context.Server.MapPath(dbpath));

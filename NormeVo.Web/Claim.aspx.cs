@@ -88,19 +88,7 @@ namespace NormeVo.Web
                 UserModel umodel = UserCookiesInfo.Load();
                 if (txt_trade_id.Text.Trim() == model.trade_id.ToString())
                 {
-
-
-                    StringWriter sw = new StringWriter();
-                    HtmlTextWriter htw = new HtmlTextWriter(sw);
-
-                    htw.Close();
-                    sw.Close();
-                    string html = sw.ToString();
-
-
                     ReportModel item = ReportDAL.GetDetails(cid);
-
-                    html = html.Replace("{item:item_title}", Server.HtmlEncode(item.item_title)).Replace("{item:fact_commission}", item.fact_commission.ToString());
 
 
                     ClaimModel cmodel = new ClaimModel();
@@ -116,7 +104,6 @@ namespace NormeVo.Web
                         ConfigModel config = ConfigDAL.Load();
                         msg.Text = "认领成功，等待支付";
 
-                        UserModel lmodel = UserCookiesInfo.Load();
                         if (umodel.id > 0 && umodel.bind_sina.Length > 0)//分享已绑定到新浪微博的帐户
                         {
                             UserModel user_model = UserDAL.GetDetails(umodel.id);

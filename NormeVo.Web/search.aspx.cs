@@ -85,9 +85,6 @@ namespace NormeVo.Web
                     pageNo = 1;
                 }
 
-                int startIndex = (pageNo - 1) * pageSize + 1;
-                int endIndex = pageNo * pageSize;
-
                 int totalRecord = 0;
                 try
                 {
@@ -349,7 +346,6 @@ namespace NormeVo.Web
             }
 
             string outerCode = user.id.ToString();
-            List<Top.Api.Domain.TaobaokeItem> items = new List<Top.Api.Domain.TaobaokeItem>();
 
             string iid = GetIid(q);
             if (!String.IsNullOrEmpty(iid))
@@ -409,9 +405,6 @@ namespace NormeVo.Web
                 {
                     pageNo = 1;
                 }
-
-                int startIndex = (pageNo - 1) * pageSize + 1;
-                int endIndex = pageNo * pageSize;
 
                 int totalRecord = 0;
 

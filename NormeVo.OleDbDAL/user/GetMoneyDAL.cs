@@ -13,9 +13,6 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
         {
             //构造辅助函数
             HttpContext context = HttpContext.Current;
-            string applicationDir = context.Request.Path;
-            //设置管理静态类
-            ConfigModel config = new ConfigModel();
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
@@ -60,9 +57,6 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
         {
             //构造辅助函数
             HttpContext context = HttpContext.Current;
-            string applicationDir = context.Request.Path;
-            //设置管理静态类
-            ConfigModel config = new ConfigModel();
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
@@ -89,9 +83,6 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
         {
             //构造辅助函数
             HttpContext context = HttpContext.Current;
-            string applicationDir = context.Request.Path;
-            //设置管理静态类
-            ConfigModel config = new ConfigModel();
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问
@@ -124,9 +115,6 @@ namespace NormeVo.OleDbDAL.user //user表访问方法
         {
             //构造辅助函数
             HttpContext context = HttpContext.Current;
-            string applicationDir = context.Request.Path;
-            //设置管理静态类
-            ConfigModel config = new ConfigModel();
             //读取辅助函数 从配置文件获取相应值
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             //构造数据库访问

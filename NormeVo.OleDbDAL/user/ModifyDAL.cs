@@ -23,8 +23,6 @@ namespace NormeVo.OleDbDAL.user
         public static int CheckUser(string uid,long introducer)
         {
             HttpContext context = HttpContext.Current;
-            string request_path = context.Request.Path;
-            ConfigModel config = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = String.Format(connStr, context.Server.MapPath(dbpath));
@@ -60,8 +58,6 @@ namespace NormeVo.OleDbDAL.user
         public static long CheckAlipayUser(string alipay_user_id, long introducer)
         {
             HttpContext context = HttpContext.Current;
-            string request_path = context.Request.Path;
-            ConfigModel config = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = String.Format(connStr, context.Server.MapPath(dbpath));
@@ -111,8 +107,6 @@ namespace NormeVo.OleDbDAL.user
         public static int update(UserModel user)
         {
             HttpContext context = HttpContext.Current;
-            string request_path = context.Request.Path;
-            ConfigModel config = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = String.Format(connStr, context.Server.MapPath(dbpath));
@@ -139,8 +133,6 @@ namespace NormeVo.OleDbDAL.user
         {
             UserModel user = new UserModel();
             HttpContext context = HttpContext.Current;
-            string request_path = context.Request.Path;
-            ConfigModel config = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = String.Format(connStr, context.Server.MapPath(dbpath));
@@ -172,8 +164,6 @@ namespace NormeVo.OleDbDAL.user
         {
             long userId = 0;
             HttpContext context = HttpContext.Current;
-            string request_path = context.Request.Path;
-            ConfigModel config = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connStr = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             connStr = String.Format(connStr, context.Server.MapPath(dbpath));

@@ -21,8 +21,6 @@ namespace NormeVo.OleDbDAL.user
         {
 
             HttpContext context = HttpContext.Current;
-            string url = context.Request.Path;
-            ConfigModel model = new ConfigModel();
             string dbpath = ConfigurationManager.AppSettings["dbpath"];
             string connectionString = "Provider=Microsoft.Jet.OleDb.4.0; Data Source={0}";
             // The path is resolved per call through Server.MapPath, which ties this method to an

@@ -21,7 +21,6 @@ namespace NormeVo.Web.admin
         {
             base.OnInit(e);
 
-            UserModel um = new UserModel();
             UserModel cookies = AdminCookiesInfo.Load();
 
             if (cookies.id == 0)

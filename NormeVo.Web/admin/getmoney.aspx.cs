@@ -46,13 +46,6 @@ namespace NormeVo.Web.admin
             if (currPage < 1) { currPage = 1; }
 
 
-            //每页开始记录号
-            int startIndex = (currPage - 1) * pageSize + 1;
-
-            //每页结束结束号
-            int endIndex = currPage * pageSize;
-
-
             int totalPage = 0;
             int totalCount = 0;
 

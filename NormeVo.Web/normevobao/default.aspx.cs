@@ -40,7 +40,7 @@ namespace NormeVo.Web.normevobao
             if (pageIndex != null)
             {
                 // A non-numeric page value throws a FormatException here, outside any try block.
-                page = int.Parse(pageIndex.ToString());
+                page = int.Parse(pageIndex);
             }
             int pageSize = 20;
             if (page < 1)

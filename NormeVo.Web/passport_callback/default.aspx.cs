@@ -38,11 +38,6 @@ namespace NormeVo.Web.passport_callback
             if (!IsPostBack)
             {
                 string sina_id = Request.QueryString["sina_id"];
-                string sina_name = Request.QueryString["sina_name"];
-                sina_name = Server.UrlDecode(sina_name);
-
-                string sign = Request.QueryString["sign"];
-
                 ConfigModel ConfigModel = ConfigDAL.Load();
                 Crypto3DES des3 = new Crypto3DES();
                 des3.Key = ConfigModel.des3_key;
