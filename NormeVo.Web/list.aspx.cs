@@ -12,13 +12,13 @@ namespace NormeVo.Web
     {
         protected override void Render(HtmlTextWriter writer)
         {
-            StringWriter hw = new StringWriter();
-            HtmlTextWriter tw = new HtmlTextWriter(hw);
-            base.Render(tw);
-            tw.Close();
-            hw.Close();
+            StringWriter sw = new StringWriter();
+            HtmlTextWriter htw = new HtmlTextWriter(sw);
+            base.Render(htw);
+            htw.Close();
+            sw.Close();
 
-            string page = hw.ToString();
+            string page = sw.ToString();
 
             string page_list = "";
             string loop_content = V6.GetTemplateLoop(page);

@@ -47,8 +47,6 @@ namespace NormeVo.Web.normevobao
             {
                 page = 1;
             }
-            int startPage = (page - 1) * pageSize + 1;
-            int endPage = page * pageSize;
             string user_id = "";
             string name = User.Identity.Name;
             if (!string.IsNullOrEmpty(name))
@@ -112,8 +110,8 @@ namespace NormeVo.Web.normevobao
 
             // The numbered links cover up to five pages on either side of the current page. For
             // example, page 8 of 100 shows pages 3 to 13.
-            int lmend = page - 5;//控制始点
-            int rmend = page + 5;//控制终点
+            int startPage = page - 5;//控制始点
+            int endPage = page + 5;//控制终点
             // No more than 100 pages are ever linked, whatever the result count.
             if (totalPages > 100)
             {
@@ -122,13 +120,13 @@ namespace NormeVo.Web.normevobao
             // The keyword is encoded after decoding and trimming. The page links therefore carry
             // the cleaned query.
             string baseUrl = string.Format("?u={0}&id={1}&q={2}", HttpUtility.UrlEncode(u), HttpUtility.UrlEncode(id), HttpUtility.UrlEncode(q));
-            if (lmend < 1)//控制始点不小于1
+            if (startPage < 1)//控制始点不小于1
             {
-                lmend = 1;
+                startPage = 1;
             }
-            if (rmend > totalPages)//控制终点不大于总页数
+            if (endPage > totalPages)//控制终点不大于总页数
             {
-                rmend = totalPages;
+                endPage = totalPages;
             }
             pageView = "<a href=\"" + baseUrl + "\">首页</a>";
             // Page 2 links back to page 1 through the bare base URL, so page 1 never has a
@@ -142,7 +140,7 @@ namespace NormeVo.Web.normevobao
             {
                 pageView = pageView + "<a href=\"" + baseUrl + "\">上一页</a>";
             }
-            for (int i = lmend; i <= rmend; i++)
+            for (int i = startPage; i <= endPage; i++)
             {
                 if (page == i)
                 {

@@ -11,13 +11,13 @@ namespace NormeVo.Web.user
     {
         protected override void Render(HtmlTextWriter writer)
         {
-            System.IO.StringWriter hw = new System.IO.StringWriter();
-            HtmlTextWriter tw = new HtmlTextWriter(hw);
-            base.Render(tw);
-            tw.Close();
-            hw.Close();
+            System.IO.StringWriter sw = new System.IO.StringWriter();
+            HtmlTextWriter htw = new HtmlTextWriter(sw);
+            base.Render(htw);
+            htw.Close();
+            sw.Close();
 
-            string page = hw.ToString();
+            string page = sw.ToString();
 
             string page_list = "";
             string loop_content = V6.GetTemplateLoop(page);

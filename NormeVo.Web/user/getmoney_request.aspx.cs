@@ -9,13 +9,13 @@ namespace NormeVo.Web.user
     {
         protected override void Render(System.Web.UI.HtmlTextWriter writer)
         {
-            System.IO.StringWriter hw = new System.IO.StringWriter();
-            System.Web.UI.HtmlTextWriter tw = new System.Web.UI.HtmlTextWriter(hw);
-            base.Render(tw);
-            tw.Close();
-            hw.Close();
+            System.IO.StringWriter sw = new System.IO.StringWriter();
+            System.Web.UI.HtmlTextWriter htw = new System.Web.UI.HtmlTextWriter(sw);
+            base.Render(htw);
+            htw.Close();
+            sw.Close();
 
-            string page = hw.ToString();
+            string page = sw.ToString();
             UserModel userdata = UserCookiesInfo.Load();
             decimal money_left = GetMoneyDAL.MoneyLeft(userdata.id);
 
