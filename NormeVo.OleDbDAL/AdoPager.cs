@@ -139,7 +139,7 @@ namespace NormeVo.OleDbDAL
             {
                 int topCount = pageSize * pageIndex;
                 int passCount = topCount - pageSize;
-                string sql_1 = recordID(string.Format("select top {0} {1} from {2} {3} order by {4} ",
+                string ids = recordID(string.Format("select top {0} {1} from {2} {3} order by {4} ",
                                                         topCount,
                                                         "ID",
                                                         queryTableName,
@@ -148,7 +148,7 @@ namespace NormeVo.OleDbDAL
                 cmd = new OleDbCommand(string.Format("select {0} from {1} where id in ({2}) order by {3} ",
                                                        showString,
                                                        queryTableName,
-                                                       sql_1,
+                                                       ids,
                                                        orderString), m_Conn);
             }
 
